@@ -1,0 +1,105 @@
+using System.Collections;
+using ImageSearcher;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Utilities;
+
+namespace Spider  
+{
+	/// <summary>
+	/// I should implementathis Automator as an interface but being the only 
+	/// interface one, I decided to simply make this class as a base abstract class.
+	/// </summary>
+	public abstract class Automator
+	{
+		protected bool m_bClosing;
+		protected Hashtable m_LocHT;
+		protected int m_iCount;//used to traverse the HT
+		protected ImageFinderManager      m_pImageManager;
+		
+        // -------
+		public delegate void UpdateStatusList();
+		public event UpdateStatusList EventUpdateStatusList;
+        // -----
+
+		private string m_CurrUrl;
+		protected string m_StrUrl;
+
+		//used for callbacks---
+
+		protected MainFormImpl m_objMainForm;
+		protected SpiderSettings m_SpSettings;
+
+
+
+		public Automator()
+		{
+			m_bClosing = false;
+		}
+
+		#region Functions (main)
+		
+		public string StrUrl {
+			get {
+                if (m_StrUrl != null) {
+                    if (m_StrUrl.Length > 4 &&
+                        m_StrUrl [0] == 'w' &&
+                        m_StrUrl [1] == 'w' &&
+                        m_StrUrl [2] == 'w' &&
+                        m_StrUrl [3] == '.')
+                        return "http://" + m_StrUrl;
+                }
+                return m_StrUrl;
+			}
+			set {
+				m_CurrUrl = value;
+				if(m_CurrUrl != null) {
+					if(m_CurrUrl.Length > 4 
+						&& m_CurrUrl[0] == 'w'
+						&& m_CurrUrl[1] == 'w'
+						&& m_CurrUrl[2] == 'w'
+						&& m_CurrUrl[3] == '.')
+						m_StrUrl = "http://" + m_CurrUrl;
+					else
+						m_StrUrl = m_CurrUrl;
+				}
+			}
+		}
+	
+		public abstract void Start();
+
+		public abstract void Stop();
+
+		public abstract void Process();
+
+		//Adds a list of urls to the Hashtable queue
+		public abstract void AddUrls(Hashtable HT, string sUrl);
+
+
+
+		public virtual void Dispose()
+		{
+			return;
+		}
+
+
+		#endregion
+		public SpiderSettings GetSpSettings() 
+		{
+			return m_SpSettings;
+		}
+		public virtual void SetSpSettings(SpiderSettings spNewSettings) 
+		{
+			m_SpSettings = spNewSettings;
+		}
+		public MainFormImpl GetMainForm()
+		{
+			return m_objMainForm;
+		}
+		public Hashtable GetLocHT() 
+		{
+			return m_LocHT;
+		}
+	
+	}
+}
