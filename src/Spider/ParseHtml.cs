@@ -22,7 +22,7 @@ namespace Spider
 
 		private SpiderSettings m_SpiderSettings = null;
 		private ImageManager m_pImageManager = null;
-		private SiteCredentencial m_SiteCred = null;
+		private SiteCredentencial m_SiteCred;
 		private string m_sOutputPath = null;
 		public string URL;
 		private string sTitle, sBody;

@@ -1,5 +1,4 @@
 using System.Collections;
-using ImageSearcher;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using Utilities;
@@ -15,7 +14,7 @@ namespace Spider
 		protected bool m_bClosing;
 		protected Hashtable m_LocHT;
 		protected int m_iCount;//used to traverse the HT
-		protected ImageFinderManager      m_pImageManager;
+		protected ImageManager      m_pImageManager;
 		
         // -------
 		public delegate void UpdateStatusList();
@@ -27,7 +26,7 @@ namespace Spider
 
 		//used for callbacks---
 
-		protected MainFormImpl m_objMainForm;
+		protected MainForm m_objMainForm;
 		protected SpiderSettings m_SpSettings;
 
 
@@ -35,6 +34,33 @@ namespace Spider
 		public Automator()
 		{
 			m_bClosing = false;
+		}
+
+		/// <summary>
+		/// Creates the automator of the given type and hands it the form, the settings,
+		/// the image manager and an empty URL table.
+		/// </summary>
+		public static Automator GetAutomator(MainForm objMainForm, SpiderSettings spSettings, ImageManager pImageManager, AutomatorType autoType)
+		{
+			Automator pAuto;
+			if(autoType == AutomatorType.WebAutomator)
+				pAuto = new WebAutomator();
+			else
+				pAuto = new LocalAutomator();
+			pAuto.m_objMainForm = objMainForm;
+			pAuto.m_SpSettings = spSettings;
+			pAuto.m_pImageManager = pImageManager;
+			pAuto.m_LocHT = new Hashtable();
+			return pAuto;
+		}
+
+		public bool ClosingApp {
+			get {
+				return m_bClosing;
+			}
+			set {
+				m_bClosing = value;
+			}
 		}
 
 		#region Functions (main)
@@ -92,7 +118,7 @@ namespace Spider
 		{
 			m_SpSettings = spNewSettings;
 		}
-		public MainFormImpl GetMainForm()
+		public MainForm GetMainForm()
 		{
 			return m_objMainForm;
 		}

@@ -67,6 +67,24 @@ namespace Spider
 			return m_SpiderHT;
 		}
 
+		public MainForm OutForm {
+			get {
+				return m_objMainForm;
+			}
+		}
+
+		public ImageManager ImageMan {
+			get {
+				return m_pImageManager;
+			}
+		}
+
+		public SpiderSettings Settings {
+			get {
+				return m_SpSettings;
+			}
+		}
+
 		public int GetLocHTCount() {
 			return m_LocHT.Count;
 		}
