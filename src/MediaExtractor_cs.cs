@@ -2695,6 +2695,46 @@ namespace Spider {
 			treeView1.ExpandAll();
 		}
 
+		/* Adds the parts of a path from index on as nested nodes under TheNode (the tree's root when null), reusing the nodes that exist. */
+		private void AddDir(TreeNode TheNode, ref int index, ref string[] paths) {
+			if (index >= paths.Length)
+				return;
+			TreeNodeCollection Nodes = (TheNode == null) ? treeView1.Nodes : TheNode.Nodes;
+			TreeNode SubNode = null;
+			foreach (TreeNode tn in Nodes) {
+				if (tn.Text.Equals(paths[index])) {
+					SubNode = tn;
+					break;
+				}
+			}
+			if (SubNode == null) {
+				SubNode = new TreeNode(paths[index]);
+				Nodes.Add(SubNode);
+				SetFolderIcon(SubNode);
+			}
+			index++;
+			AddDir(SubNode, ref index, ref paths);
+		}
+
+		/* Adds strUrl under the node of strParentUrl, or as a root node when the parent is empty, the URL itself or not in the tree. */
+		public void AddUrlToTreeView(int iKey, string strUrl, string strParentUrl) {
+			if (treeView1.InvokeRequired) {
+				treeView1.Invoke(new MethodInvoker(delegate { AddUrlToTreeView(iKey, strUrl, strParentUrl); }));
+				return;
+			}
+			TreeNode ParentNode = null;
+			if (strParentUrl != "" && !strParentUrl.Equals(strUrl))
+				ParentNode = GetNode(strParentUrl);
+			TreeNode UrlNode = new TreeNode(strUrl);
+			UrlNode.Tag = iKey;
+			if (ParentNode == null)
+				treeView1.Nodes.Add(UrlNode);
+			else {
+				ParentNode.Nodes.Add(UrlNode);
+				ParentNode.Expand();
+			}
+		}
+
 		private void SetFolderIcon(TreeNode TheNode) {
 			try {
 				if (Path.GetPathRoot(TheNode.FullPath) == TheNode.FullPath) {

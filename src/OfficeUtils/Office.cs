@@ -360,13 +360,11 @@ namespace OfficeUtils
         }
     }
 
-    public class Excel2003 : Office 
+    public class Excel2003 : Excel 
     {
         private static Office m_Office = null;
-        private Object ExcelBooks = null;
-        private Object ExcelDoc = null;
         
-        public static Office GetExcel()
+        new public static Office GetExcel()
         {
             if (m_Office == null)
                 m_Office = new Excel2003();
@@ -374,11 +372,11 @@ namespace OfficeUtils
         }
         public Excel2003()
         {
-            if (m_Office == null)
-            {
-                m_InstanceName = "Excel.Application";
-                Construct();
-            }
+        }
+        new public void ReleaseInstance()
+        {
+            base.ReleaseInstance();
+            m_Office = null;
         }
     }
 
@@ -481,13 +479,11 @@ namespace OfficeUtils
         }
     }
 
-    public class PowerPoint2003 : Office
+    public class PowerPoint2003 : PowerPoint
     {
         private static Office m_Office = null;
-        private Object PPTPresentations = null;
-        private Object PPTPres = null;
 
-        public static Office GetPPT()
+        new public static Office GetPPT()
         {
             if (m_Office == null)
                 m_Office = new PowerPoint2003();
@@ -496,12 +492,11 @@ namespace OfficeUtils
 
         public PowerPoint2003()
         {
-            if (m_Office == null)
-            {
-                m_InstanceName = "PowerPoint.Application";
-                Construct();
-            }
         }
-        
+        new public void ReleaseInstance()
+        {
+            base.ReleaseInstance();
+            m_Office = null;
+        }
     }
 }

@@ -122,23 +122,22 @@ namespace OfficeUtils
 
 	}
 	// create application/word as type
-	public class Word2003 : Office
+	public class Word2003 : Word
 	{
 		private static Office m_Office = null;
-		private object WordDoc = null;
 		public Word2003() : base()
 		{
-			if(m_Office == null)
-			{
-				m_InstanceName = "Word.Application";
-				Construct();
-			}
 		}
-		public static Office GetWord()
+		new public static Office GetWord()
 		{
 			if (m_Office == null)
 				m_Office = new Word2003();
 			return m_Office;
+		}
+		new public void ReleaseInstance()
+		{
+			base.ReleaseInstance();
+			m_Office = null;
 		}
 	}
 	#endregion

@@ -209,6 +209,8 @@ namespace Utilities
                         m_ItemExploredDelegate(subdir);
                     ProcessImageDirectory(subdir, ref Image_HT, bText);
                 }
+                if (subdirEntries.Length > 0)
+                    m_DepthCount--;
             }
 
 		}

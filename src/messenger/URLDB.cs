@@ -583,12 +583,13 @@ namespace Spider
                     intIndex = 0;
                     foreach (DataRow dr in urlTable.Rows)
                     {
-                        if (dr["URL"].Equals(strURL[intIndex]))
+                        if (dr["ID"].Equals("0"))
                         {
                             dr.BeginEdit();
                             dr["ID"] = Int32.Parse(strRetour[intIndex]);
                             dr.EndEdit();
                             dr.AcceptChanges();
+                            intIndex++;
                         }
                     }
                     Save();
