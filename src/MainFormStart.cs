@@ -3,7 +3,7 @@ namespace Spider {
 	using System.Windows.Forms;
 
 	public partial class MainForm {
-		/* The main window starts minimized: the splash screen shows it when it closes. */
+		/* While the splash screen shows, the main window starts minimized: the splash screen shows it when it closes. */
 		[STAThread]
 		static void Main(string[] args) {
 			if(APPCONSTANTS.bTrialVersion && APPCONSTANTS.iTrialDayLeft <= 0) {
@@ -12,7 +12,10 @@ namespace Spider {
 			}
 			MainForm MyForm = new MainForm(args);
 			if(!MyForm.IsDisposed) {
-				MyForm.WindowState = FormWindowState.Minimized;
+				foreach(Form form in Application.OpenForms) {
+					if(form is SplashScreen)
+						MyForm.WindowState = FormWindowState.Minimized;
+				}
 				Application.Run(MyForm);
 			}
 		}

@@ -1622,6 +1622,10 @@ namespace Spider {
 		}
 
 		public void StopStart() {
+			if (InvokeRequired) {
+				Invoke(new MethodInvoker(StopStart));
+				return;
+			}
 			if (mnu_Search.Text.Equals("&Start Search")) {
 				if(!m_bSaved && listViewUrl.Items.Count > 0 && DialogResult.Yes == MessageBox.Show("Do you want to save Media files and URLs?","Media files and URLs not saved",MessageBoxButtons.YesNo,MessageBoxIcon.Question))
 					Save();
@@ -2718,8 +2722,8 @@ namespace Spider {
 
 		/* Adds strUrl under the node of strParentUrl, or as a root node when the parent is empty, the URL itself or not in the tree. */
 		public void AddUrlToTreeView(int iKey, string strUrl, string strParentUrl) {
-			if (treeView1.InvokeRequired) {
-				treeView1.Invoke(new MethodInvoker(delegate { AddUrlToTreeView(iKey, strUrl, strParentUrl); }));
+			if (InvokeRequired) {
+				Invoke(new MethodInvoker(delegate { AddUrlToTreeView(iKey, strUrl, strParentUrl); }));
 				return;
 			}
 			TreeNode ParentNode = null;

@@ -104,9 +104,11 @@ namespace MediaExtractor.Tests
 				OnOwnThread(delegate {
 					MainForm form = TestSupport.StartMainForm();
 					bool bAddAsked = false;
+					Form frmAdd = null;
 					using (new Dialogs(delegate(Form dlg) {
 						if (dlg is Frm_AddMedia)
 						{
+							frmAdd = dlg;
 							TestSupport.Get<TextBox>(dlg, "txtExtension").Text = ".PNG";
 							TestSupport.Get<TextBox>(dlg, "txtDescription").Text = "PNG Picture";
 							TestSupport.Get<ComboBox>(dlg, "cboType").SelectedItem = SpiderSettings.STR_PICTUREPREFIX;
@@ -126,7 +128,7 @@ namespace MediaExtractor.Tests
 							ClickLater(dlg, "btn_AddFormat_Click");
 							return false;
 						}
-						if (IndexOf(list, "png") < 0)
+						if (frmAdd == null || frmAdd.Visible)
 							return false;
 						// remove first: removing lists the types again, as the settings hold them
 						list.SetSelected(IndexOf(list, "wma"), true);
@@ -146,6 +148,7 @@ namespace MediaExtractor.Tests
 				Assert.Equal(20 * 1024, restarted.MinFileSize);
 				Assert.Equal(300, restarted.MaxItemProcessedPerSite);
 				Assert.Equal(2, restarted.MaxUrlDepth);
+				Assert.True(restarted.GetFomat().ContainsKey("png"));
 				MediaData png = (MediaData)restarted.GetFomat()["png"];
 				Assert.Equal(MediaType.Picture, png.MType);
 				Assert.Equal("PNG Picture", png.MediaDesc);
@@ -164,11 +167,13 @@ namespace MediaExtractor.Tests
 			bool bOpenAfterOK = false;
 			int iCountBefore = -1, iCountAfter = -1, iTry = 0;
 			Dialogs d = null;
+			Form frmAdd = null;
 			OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				using (d = new Dialogs(delegate(Form dlg) {
 					if (dlg is Frm_AddMedia)
 					{
+						frmAdd = dlg;
 						TextBox txtExtension = TestSupport.Get<TextBox>(dlg, "txtExtension");
 						if (iTry == 0)
 							txtExtension.Text = "";
@@ -177,7 +182,6 @@ namespace MediaExtractor.Tests
 						else if (iTry == 2 && d.Messages.Count == 2)
 						{
 							dlg.DialogResult = DialogResult.Cancel;
-							iTry = 3;
 							return true;
 						}
 						else
@@ -198,7 +202,7 @@ namespace MediaExtractor.Tests
 						ClickLater(dlg, "btn_AddFormat_Click");
 						return false;
 					}
-					if (iTry < 3)
+					if (frmAdd == null || frmAdd.Visible)
 						return false;
 					iCountAfter = list.Items.Count;
 					dlg.DialogResult = DialogResult.Cancel;

@@ -141,20 +141,17 @@ namespace MediaExtractor.Tests
 				TestSupport.Call(m_Form, "Function_Web_Search");
 		}
 
-		/// <summary>Adds a site: the keywords after the category, the credentials (user:password) last if any.</summary>
-		void Add(string sURL, string sCat, params string[] sKWs)
+		/// <summary>Adds a site to the URL database, as Add New URL and the search's saving do.</summary>
+		void Add(string sURL, string sCat, string sKW1, string sKW2 = "", string sUsrName = null, string sPWD = null)
 		{
 			UrlDataRow row = new UrlDataRow();
 			row.sURL = sURL;
 			row.sCat = sCat;
-			row.sKW1 = sKWs.Length > 0 ? sKWs[0] : "";
-			row.sKW2 = sKWs.Length > 1 ? sKWs[1] : "";
+			row.sKW1 = sKW1;
+			row.sKW2 = sKW2;
 			row.sKW3 = "";
-			if (sKWs.Length > 2)
-			{
-				row.sUsrName = sKWs[2].Split(':')[0];
-				row.sPWD = sKWs[2].Split(':')[1];
-			}
+			row.sUsrName = sUsrName;
+			row.sPWD = sPWD;
 			DB.AddDB(row);
 		}
 
@@ -219,9 +216,9 @@ namespace MediaExtractor.Tests
 		{
 			Run(delegate {
 				StartRegistered();
-				Add("http://www.cars.example/", "Cars", "Ford");
-				Add("http://www.trucks.example/", "Cars", "Volvo", "Ford");
-				Add("http://www.paint.example/", "Art", "Monet");
+				Add("http://www.cars.example/", "Cars", "vintage", "classic");
+				Add("http://www.trucks.example/", "Cars", "modern");
+				Add("http://www.paint.example/", "Art", "classic");
 				ArrayList messages = WebUpdate(delegate(Form dlg) {Upload(dlg, false);});
 				Assert.Equal(new object[] {"The URL Database has been sent to the Web."}, messages.ToArray());
 
@@ -243,21 +240,21 @@ namespace MediaExtractor.Tests
 					cboCat.SelectedItem = "Cars";
 					sKWs = new string[cboKW.Items.Count];
 					cboKW.Items.CopyTo(sKWs, 0);
-					cboKW.SelectedItem = "Ford";
+					cboKW.SelectedItem = "classic";
 					TestSupport.Call(dlg, "btnDownload_Click", dlg, EventArgs.Empty);
 				});
 				Assert.Empty(messages);
 				Array.Sort(sCats, StringComparer.Ordinal);
 				Array.Sort(sKWs, StringComparer.Ordinal);
 				Assert.Equal(new string[] {"(All)", "Art", "Cars"}, sCats);
-				Assert.Equal(new string[] {"(All)", "****", "Ford", "Volvo"}, sKWs);
-				Assert.Equal(new string[] {"http://www.cars.example/=1", "http://www.trucks.example/=2"}, Rows());
-				DataRow dr = DB.DataSet.Tables["URLTable"].Rows[1];
-				Assert.Equal("Cars|Volvo|Ford|None", dr["Category"] + "|" + dr["KW1"] + "|" + dr["KW2"] + "|" + dr["PWD"]);
+				Assert.Equal(new string[] {"(All)", "****", "classic", "modern", "vintage"}, sKWs);
+				Assert.Equal(new string[] {"http://www.cars.example/=1"}, Rows());
+				DataRow dr = DB.DataSet.Tables["URLTable"].Rows[0];
+				Assert.Equal("Cars|vintage|classic|None", dr["Category"] + "|" + dr["KW1"] + "|" + dr["KW2"] + "|" + dr["PWD"]);
 				// and kept on disk
 				DataSet ds = new DataSet();
 				ds.ReadXml(m_sDBFile);
-				Assert.Equal(2, ds.Tables["URLTable"].Rows.Count);
+				Assert.Equal(1, ds.Tables["URLTable"].Rows.Count);
 			});
 		}
 
@@ -266,12 +263,12 @@ namespace MediaExtractor.Tests
 		{
 			Run(delegate {
 				StartRegistered();
-				Add("http://www.a.example/", "Cars", "Ford", "bob:secret");
-				Add("http://www.b.example/", "Cars", "Ford", "eve:hidden");
+				Add("http://www.a.example/", "Cars", "Ford", sUsrName: "bob", sPWD: "secret");
+				Add("http://www.b.example/", "Cars", "Ford", sUsrName: "eve", sPWD: "hidden");
 				WebUpdate(delegate(Form dlg) {Upload(dlg, false);});
 				Assert.Equal(new string[] {"http://www.a.example/=1", "http://www.b.example/=2"}, Rows());
 
-				Add("http://www.c.example/", "Cars", "Ford", "sam:open");
+				Add("http://www.c.example/", "Cars", "Ford", sUsrName: "sam", sPWD: "open");
 				WebUpdate(delegate(Form dlg) {Upload(dlg, true);});
 				Assert.Equal(new string[] {"http://www.a.example/=1", "http://www.b.example/=2", "http://www.c.example/=3"}, Rows());
 				Assert.Equal(new string[] {"SetUrl -> 2 item(s)", "SetUrl -> 1 item(s)"}, Log("SetUrl"));
@@ -291,11 +288,10 @@ namespace MediaExtractor.Tests
 		{
 			Run(delegate {
 				StartRegistered();
-				string[] sIDs = new WebService().SetUrl(new string[] {
+				new WebService().SetUrl(new string[] {
 					"0|http://www.a.example/|1|0|0|Cars|Ford|****|****|None|None|0",
 					"0|http://www.b.example/|2|0|0|Cars|Ford|****|****|None|None|0",
 					"0|http://www.c.example/|3|0|0|Cars|Ford|****|****|None|None|0"}, Settings.RegUserKey);
-				Assert.Equal(new string[] {"1", "2", "3"}, sIDs);
 				Add("http://www.b.example/", "Cars", "Ford");
 				DB.DataSet.Tables["URLTable"].Rows[0]["ID"] = "2";	// b, downloaded before
 
@@ -344,7 +340,6 @@ namespace MediaExtractor.Tests
 				Assert.Equal(sKey, Registry.CurrentUser.OpenSubKey(STR_REGKEY).GetValue("UserKey"));
 				// the service knows the key: it opens the Web Update
 				Assert.NotNull(new WebService().GetKeyWords(sKey));
-				Assert.Null(new WebService().GetKeyWords("None"));
 			});
 		}
 

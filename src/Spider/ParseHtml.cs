@@ -427,7 +427,7 @@ namespace Spider
 		{
 			try
 			{
-				string basePath = Path.GetFullPath(m_sOutputPath).TrimEnd('\\', '/') + "\\";
+				string basePath = Path.GetFullPath(m_sOutputPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
 				return Path.GetFullPath(path).StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
 			}
 			catch

@@ -11,7 +11,7 @@ namespace Spider
 	{
 		private System.Windows.Forms.Label lblProduct;
 		private System.Windows.Forms.Label lblLoading;
-		private System.Windows.Forms.Timer timerClose;
+		private System.Timers.Timer timerClose;
 		private System.ComponentModel.IContainer components;
 		private AppStarter m_AppStarter;
 
@@ -39,7 +39,8 @@ namespace Spider
 			this.components = new System.ComponentModel.Container();
 			this.lblProduct = new System.Windows.Forms.Label();
 			this.lblLoading = new System.Windows.Forms.Label();
-			this.timerClose = new System.Windows.Forms.Timer(this.components);
+			this.timerClose = new System.Timers.Timer();
+			((System.ComponentModel.ISupportInitialize)(this.timerClose)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// lblProduct
@@ -63,9 +64,11 @@ namespace Spider
 			// 
 			// timerClose
 			// 
+			this.timerClose.AutoReset = false;
 			this.timerClose.Enabled = true;
 			this.timerClose.Interval = 2000;
-			this.timerClose.Tick += new System.EventHandler(this.timerClose_Tick);
+			this.timerClose.SynchronizingObject = this;
+			this.timerClose.Elapsed += new System.Timers.ElapsedEventHandler(this.timerClose_Elapsed);
 			// 
 			// SplashScreen
 			// 
@@ -80,15 +83,16 @@ namespace Spider
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "All Media Extractor";
 			this.TopMost = true;
+			((System.ComponentModel.ISupportInitialize)(this.timerClose)).EndInit();
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void timerClose_Tick(object sender, System.EventArgs e)
+		// a timer of its own, not the window's, and Dispose rather than Close: the start may have a dialog open
+		private void timerClose_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			timerClose.Stop();
-			Close();
+			Dispose();
 			m_AppStarter.StartMainForm();
 		}
 	}

@@ -94,7 +94,9 @@ namespace Spider
 		}
 
 		/// <summary>
-		/// A new choice in the ComboBox: write it to the cell and tell the owner
+		/// A new choice in the ComboBox, by mouse or keyboard: write it to the cell and tell the owner.
+		/// Taken here rather than at Commit, which Mono's DataGrid calls only when the cell is left,
+		/// nor on SelectionChangeCommitted, which Mono's ComboBox raises for a mouse choice only.
 		/// </summary>
 		private void ColumnComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -13,10 +12,6 @@ namespace Spider
 	{
 		private URLDB m_URLDB;
 		private bool m_bCanDrag;
-
-		public DnDDataGrid()
-		{
-		}
 
 		/// <summary>
 		/// The database shown in the grid
@@ -52,7 +47,8 @@ namespace Spider
 		}
 
 		/// <summary>
-		/// Current cell changed: the keyword combos offer the keywords of the row's category
+		/// Current cell changed (a new row, or a cell of a row whose category was just chosen):
+		/// the keyword combos offer the keywords of the row's category
 		/// </summary>
 		/// <param name="e"></param>
 		protected override void OnCurrentCellChanged(EventArgs e)
@@ -79,10 +75,17 @@ namespace Spider
 			base.OnDataSourceChanged(e);
 		}
 
+		/// <summary>
+		/// Only the left button chooses cells and rows, as on Windows: the right one opens the grid's menu
+		/// on the rows selected (Mono's DataGrid would take it as a click and unselect them)
+		/// </summary>
+		/// <param name="e"></param>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			if (e.Button != MouseButtons.Left)
+				return;
 			base.OnMouseDown(e);
-			m_bCanDrag = (e.Button == MouseButtons.Left);
+			m_bCanDrag = true;
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace Spider
 			if (m_objMainForm.textUrl.Text != "" && m_objMainForm.textUrl.Enabled) {
 				m_bStartedFromDB = false;
 				m_bFirstPass = true;
-                m_LocHT.Add(1, m_objMainForm.textUrl.Text);
+                m_LocHT.Add(0, m_objMainForm.textUrl.Text);
                 m_StrUrl = m_objMainForm.textUrl.Text;
 
                 m_StrUrl = Utilities.Utils.FixUrl(m_StrUrl);
@@ -204,18 +204,6 @@ namespace Spider
 							m_objMainForm.AddUrlToTreeView (iCount, (string)mEnum.Value, sURL);
 						}
 					}
-				}
-				if(m_bFirstPass && !m_bStartedFromDB &&
-							m_iCount < m_LocHT.Count - 1)
-				{
-					if(m_iCount == 0) {
-						m_iCount = 2;
-						Console.WriteLine ("bla" + m_iCount);
-					}
-					else {
-						m_iCount++;
-					}
-                
 				}
 
 			}
