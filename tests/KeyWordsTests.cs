@@ -70,64 +70,66 @@ namespace MediaExtractor.Tests
 		{
 			string sFile = Path.Combine(Application.StartupPath, STR_KWFILE);
 			File.Delete(sFile);
-			MainForm form = TestSupport.StartMainForm();
-			try
-			{
-				string[] sSeen = null;
-				Exception exInDialog = null;
-				Dialogs d = null;
-				// the dialog is used from its own message loop, so that d's timer answers its message boxes
-				d = new Dialogs(delegate(Form dlg)
+			TestSupport.OnOwnThread(delegate {
+				MainForm form = TestSupport.StartMainForm();
+				try
 				{
-					if (!(dlg is Frm_KeyWords))
-						return false;
-					dlg.BeginInvoke((MethodInvoker)delegate
+					string[] sSeen = null;
+					Exception exInDialog = null;
+					Dialogs d = null;
+					// the dialog is used from its own message loop, so that d's timer answers its message boxes
+					d = new Dialogs(delegate(Form dlg)
 					{
-						try
+						if (!(dlg is Frm_KeyWords))
+							return false;
+						dlg.BeginInvoke((MethodInvoker)delegate
 						{
-							sSeen = UseKeyWordsDialog(dlg, d);
-						}
-						catch (Exception ex)
-						{
-							exInDialog = ex;
-							dlg.Close();
-						}
+							try
+							{
+								sSeen = UseKeyWordsDialog(dlg, d);
+							}
+							catch (Exception ex)
+							{
+								exInDialog = ex;
+								dlg.Close();
+							}
+						});
+						return true;
 					});
-					return true;
-				});
-				using (d)
-					TestSupport.Call(form, "KeyWords");
-				Assert.Null(exInDialog);
-				Assert.Equal(new string[] {"Select a Category first!", "Keyword already exists in list!", "drum guitar piano"}, sSeen);
+					using (d)
+						TestSupport.Call(form, "KeyWords");
+					Assert.Null(exInDialog);
+					Assert.Equal(new string[] {"Select a Category first!", "Keyword already exists in list!", "drum guitar piano"}, sSeen);
 
-				// OK saved them: the program's next start finds them as left
-				ListBox listCat = new ListBox();
-				new keywords(Application.StartupPath).FillCategoryListBox(listCat);
-				Assert.Equal(new string[] {"music", "sport"}, Items(listCat));
+					// OK saved them: the program's next start finds them as left
+					ListBox listCat = new ListBox();
+					new keywords(Application.StartupPath).FillCategoryListBox(listCat);
+					Assert.Equal(new string[] {"music", "sport"}, Items(listCat));
 
-				ImageManager pImageM = TestSupport.Get<ImageManager>(form, "m_pImageManager");
-				SpiderSettings pSettings = TestSupport.Get<SpiderSettings>(pImageM, "m_pSettings");
-				pImageM.Reset();
-				string strUrl = "http://127.0.0.1/band/";
-				string sDir = Path.Combine(pSettings.TempOutputPath, pImageM.GetDirforUrl(strUrl));
-				File.WriteAllText(Path.Combine(sDir, "index.htm"), "<html><body>Football and Tennis: football, piano. Guitar</body></html>");
-				File.WriteAllText(Path.Combine(sDir, "news.html"), "<p>football piano drum drum drum pasta pasta pasta pasta footballs</p>");
-				pImageM.updateUrlStatus(strUrl);
+					ImageManager pImageM = TestSupport.Get<ImageManager>(form, "m_pImageManager");
+					SpiderSettings pSettings = TestSupport.Get<SpiderSettings>(pImageM, "m_pSettings");
+					pImageM.Reset();
+					string strUrl = "http://127.0.0.1/band/";
+					string sDir = Path.Combine(pSettings.TempOutputPath, pImageM.GetDirforUrl(strUrl));
+					File.WriteAllText(Path.Combine(sDir, "index.htm"), "<html><body>Football and Tennis: football, piano. Guitar</body></html>");
+					File.WriteAllText(Path.Combine(sDir, "news.html"), "<p>football piano drum drum drum pasta pasta pasta pasta footballs</p>");
+					pImageM.updateUrlStatus(strUrl);
 
-				ListView listViewUrl = TestSupport.Get<ListView>(form, "listViewUrl");
-				listViewUrl.Items.Clear();
-				pImageM.UpdateStatusList(listViewUrl);
-				ListViewItem item = listViewUrl.Items[0];
-				Assert.Equal(strUrl, item.Text);
-				// football 3, piano 2, guitar and tennis 1 each: guitar was added first
-				Assert.Equal(new string[] {"football", "piano", "guitar"},
-					new string[] {item.SubItems[4].Text, item.SubItems[5].Text, item.SubItems[6].Text});
-			}
-			finally
-			{
-				form.Close();
-				File.Delete(sFile);
-			}
+					ListView listViewUrl = TestSupport.Get<ListView>(form, "listViewUrl");
+					listViewUrl.Items.Clear();
+					pImageM.UpdateStatusList(listViewUrl);
+					ListViewItem item = listViewUrl.Items[0];
+					Assert.Equal(strUrl, item.Text);
+					// football 3, piano 2, guitar and tennis 1 each: guitar was added first
+					Assert.Equal(new string[] {"football", "piano", "guitar"},
+						new string[] {item.SubItems[4].Text, item.SubItems[5].Text, item.SubItems[6].Text});
+				}
+				finally
+				{
+					form.Close();
+					File.Delete(sFile);
+				}
+			});
 		}
 
 		static keywords Make(string sFolder, params string[] sCatKWs)

@@ -63,30 +63,6 @@ namespace MediaExtractor.Tests
 			return -1;
 		}
 
-		// MainForm names its thread "Principal", which a thread allows once: each window gets a thread of its own.
-		static void OnOwnThread(Action body)
-		{
-			Exception exFailed = null;
-			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
-				try
-				{
-					body();
-				}
-				catch (Exception ex)
-				{
-					exFailed = ex;
-				}
-			});
-			thread.SetApartmentState(System.Threading.ApartmentState.STA);
-			thread.IsBackground = true;
-			thread.Start();
-			// a window waiting for what a broken job never does: fail, rather than wait for ever
-			if (!thread.Join(120000))
-				throw new TimeoutException("The window was still open after two minutes.");
-			if (exFailed != null)
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exFailed).Throw();
-		}
-
 		// Clicks later, from the message loop: the click may open a modal window of its own.
 		static void ClickLater(Form dlg, string sHandler)
 		{
@@ -101,7 +77,7 @@ namespace MediaExtractor.Tests
 			using (new SavedRegistry())
 			{
 				string sDest = TestSupport.NewFolder();
-				OnOwnThread(delegate {
+				TestSupport.OnOwnThread(delegate {
 					MainForm form = TestSupport.StartMainForm();
 					bool bAddAsked = false;
 					Form frmAdd = null;
@@ -168,7 +144,7 @@ namespace MediaExtractor.Tests
 			int iCountBefore = -1, iCountAfter = -1, iTry = 0;
 			Dialogs d = null;
 			Form frmAdd = null;
-			OnOwnThread(delegate {
+			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				using (d = new Dialogs(delegate(Form dlg) {
 					if (dlg is Frm_AddMedia)
@@ -237,7 +213,7 @@ namespace MediaExtractor.Tests
 		{
 			using (new SavedRegistry())
 			{
-				OnOwnThread(delegate {
+				TestSupport.OnOwnThread(delegate {
 					MainForm form = TestSupport.StartMainForm();
 					using (new Dialogs(delegate(Form dlg) {
 						TestSupport.Get<CheckBox>(dlg, "chkAutoStart").Checked = true;
@@ -260,7 +236,7 @@ namespace MediaExtractor.Tests
 				WritePicture(Path.Combine(sFolder, "tiny.jpg"), 8);
 				string sZip = Path.Combine(TestSupport.NewFolder(), "found.zip");
 				bool bLeftOpen = false;
-				OnOwnThread(delegate {
+				TestSupport.OnOwnThread(delegate {
 					// Main runs the window until it closes: should it stay, close it after a while
 					Timer timer = new Timer();
 					timer.Interval = 60000;
@@ -288,7 +264,7 @@ namespace MediaExtractor.Tests
 		public void AboutShowsTheProductItsVersionAndItsMaker()
 		{
 			string sText = null;
-			OnOwnThread(delegate {
+			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				using (new Dialogs(delegate(Form dlg) {
 					sText = "";
@@ -310,7 +286,7 @@ namespace MediaExtractor.Tests
 		[Fact]
 		public void ContentsHelpFileShipsBesideTheProgramAndTellsEachMenuAndStep()
 		{
-			OnOwnThread(delegate {
+			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				// Mono's Help.ShowHelp with a HelpNavigator is a stub that opens nothing: it must not fail
 				TestSupport.Call(form, "mnu_Content_Click", null, EventArgs.Empty);

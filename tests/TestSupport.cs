@@ -80,6 +80,32 @@ namespace MediaExtractor.Tests
 			return form;
 		}
 
+		/// <summary>
+		/// Runs body on a thread of its own, and fails rather than wait for ever: MainForm names
+		/// its thread "Principal", which a thread allows once.
+		/// </summary>
+		public static void OnOwnThread(Action body)
+		{
+			Exception exFailed = null;
+			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
+				try
+				{
+					body();
+				}
+				catch (Exception ex)
+				{
+					exFailed = ex;
+				}
+			});
+			thread.SetApartmentState(System.Threading.ApartmentState.STA);
+			thread.IsBackground = true;
+			thread.Start();
+			if (!thread.Join(120000))
+				throw new TimeoutException("The window was still open after two minutes.");
+			if (exFailed != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exFailed).Throw();
+		}
+
 		/// <summary>Runs the window's messages until bDone answers true or iTimeoutMs pass; answers bDone.</summary>
 		public static bool Pump(Func<bool> bDone, int iTimeoutMs)
 		{

@@ -49,31 +49,6 @@ namespace MediaExtractor.Tests
 				File.WriteAllBytes(sFile, content);
 		}
 
-		/// <summary>
-		/// Runs body on a thread of its own: MainForm names its thread "Principal", which a thread allows once.
-		/// </summary>
-		static void OnNewThread(Action body)
-		{
-			Exception exFailed = null;
-			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
-				try
-				{
-					body();
-				}
-				catch (Exception ex)
-				{
-					exFailed = ex;
-				}
-			});
-			thread.SetApartmentState(System.Threading.ApartmentState.STA);
-			thread.IsBackground = true;
-			thread.Start();
-			if (!thread.Join(120000))
-				throw new TimeoutException("The window was still open after two minutes.");
-			if (exFailed != null)
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exFailed).Throw();
-		}
-
 		/// <summary>The main window in Web Search, as the Search Type combo opens it; answers its messages.</summary>
 		static MainForm StartWebSearch(ArrayList messages)
 		{
@@ -198,7 +173,7 @@ namespace MediaExtractor.Tests
 		{
 			File.WriteAllText(m_sKWFile, ",animals\r\n,travel\r\ncat,animals\r\ndog,animals\r\nhorse,animals\r\nbeach,travel\r\n");
 			File.Delete(m_sIELog);
-			OnNewThread(delegate() {
+			TestSupport.OnOwnThread(delegate() {
 				ArrayList messages = new ArrayList();
 				MainForm form = StartWebSearch(messages);
 				try
@@ -255,7 +230,7 @@ namespace MediaExtractor.Tests
 			});
 
 			TestSupport.Set(typeof(URLDB), "bTableCreated", false);	// the program started again
-			OnNewThread(delegate() {
+			TestSupport.OnOwnThread(delegate() {
 				ArrayList messages = new ArrayList();
 				MainForm form = StartWebSearch(messages);
 				try

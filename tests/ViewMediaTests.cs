@@ -102,30 +102,20 @@ namespace MediaExtractor.Tests
 			return iRows;
 		}
 
-		// MainForm names its thread "Principal", which a thread allows once: each test's window gets a thread of its own.
+		// each test's window on a thread of its own
 		static void OnOwnThread(Action<MainForm> body)
 		{
-			Exception exFailed = null;
-			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
+			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				try
 				{
 					body(form);
-				}
-				catch (Exception ex)
-				{
-					exFailed = ex;
 				}
 				finally
 				{
 					form.Close();
 				}
 			});
-			thread.SetApartmentState(System.Threading.ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (exFailed != null)
-				throw new Exception(exFailed.Message, exFailed);
 		}
 
 		[Fact]

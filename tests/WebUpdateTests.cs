@@ -77,21 +77,13 @@ namespace MediaExtractor.Tests
 			TestSupport.Set(typeof(URLDB), "bTableCreated", m_bOldTableCreated);
 		}
 
-		/// <summary>
-		/// Runs a test on a thread of its own, then closes its main window there: MainForm names its
-		/// thread "Principal", which a thread allows once.
-		/// </summary>
+		/// <summary>Runs a test on a thread of its own, then closes its main window there.</summary>
 		void Run(Action body)
 		{
-			Exception exFailed = null;
-			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
+			TestSupport.OnOwnThread(delegate {
 				try
 				{
 					body();
-				}
-				catch (Exception ex)
-				{
-					exFailed = ex;
 				}
 				finally
 				{
@@ -99,13 +91,6 @@ namespace MediaExtractor.Tests
 						m_Form.Close();
 				}
 			});
-			thread.SetApartmentState(System.Threading.ApartmentState.STA);
-			thread.IsBackground = true;
-			thread.Start();
-			if (!thread.Join(120000))
-				throw new TimeoutException("The window was still open after two minutes.");
-			if (exFailed != null)
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exFailed).Throw();
 		}
 
 		/// <summary>The stand-in's log lines holding sText.</summary>
