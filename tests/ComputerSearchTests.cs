@@ -1,0 +1,218 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Windows.Forms;
+using Spider;
+using Utilities;
+using Xunit;
+
+namespace MediaExtractor.Tests
+{
+	public class ComputerSearchTests
+	{
+		const int BIG = 30000;	// over the default minimum size (20000 bytes)
+
+		// a zip of sFolder's files, with their folders, written at sZip
+		static string Zip(string sFolder, string sZip)
+		{
+			ZipFile.CreateFromDirectory(sFolder, sZip);
+			return sZip;
+		}
+
+		static Hashtable ListedCounts(ListView listViewUrl)
+		{
+			Hashtable ht = new Hashtable();
+			foreach (ListViewItem item in listViewUrl.Items)
+				ht[item.Text] = item.SubItems[1].Text + "/" + item.SubItems[2].Text + "/" + item.SubItems[3].Text;
+			return ht;
+		}
+
+		[Fact]
+		public void SearchOfAFolderListsEachFolderAndArchiveWithItsCountsAndEndsByItself()
+		{
+			string sRoot = TestSupport.NewFolder();
+			TestSupport.WriteFile(sRoot + "/a.jpg", BIG);
+			TestSupport.WriteFile(sRoot + "/tiny.jpg", 300);
+			TestSupport.WriteFile(sRoot + "/notes.txt", BIG);
+			TestSupport.WriteFile(sRoot + "/l1/b.jpg", BIG);
+			TestSupport.WriteFile(sRoot + "/l1/sound.wav", BIG);
+			TestSupport.WriteFile(sRoot + "/l1/l2/c.bmp", BIG);
+			string sAlbum = TestSupport.NewFolder();
+			TestSupport.WriteFile(sAlbum + "/album/z1.jpg", BIG);
+			TestSupport.WriteFile(sAlbum + "/album/z2.jpg", BIG);
+			string sZip = Zip(sAlbum, sRoot + "/l1/pics.zip");
+
+			Hashtable counts = null;
+			List<string> nodes = new List<string>();
+			string sWarning = null;
+			TestSupport.OnOwnThread(delegate {
+				MainForm form = TestSupport.StartMainForm();
+				try
+				{
+					TestSupport.Get<SpiderSettings>(form, "m_SpSettings").TempOutputPath = TestSupport.NewFolder();
+					Button btnGo = TestSupport.Get<Button>(form, "btnGo");
+					using (Dialogs d = new Dialogs())
+					{
+						btnGo.PerformClick();
+						TestSupport.Pump(() => d.Messages.Count > 0, 5000);
+						sWarning = d.LastMessage;
+
+						form.textUrl.Text = sRoot;
+						btnGo.PerformClick();
+						Assert.Equal("&Stop", btnGo.Text);
+						// the search ends by itself, through StopStart and Frm_Finishing
+						Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
+					}
+					counts = ListedCounts(TestSupport.Get<ListView>(form, "listViewUrl"));
+					foreach (TreeNode tn in TestSupport.Get<TreeView>(form, "treeView1").Nodes)
+						nodes.Add(tn.FullPath);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+			Assert.Equal("Enter a File or Folder in the Address field!", sWarning);
+			// pictures/video/audio: tiny.jpg is under the minimum size, notes.txt no media
+			Assert.Equal("1/0/0", counts[sRoot]);
+			Assert.Equal("1/0/1", counts[sRoot + "/l1"]);
+			Assert.Equal("1/0/0", counts[sRoot + "/l1/l2"]);
+			// the archive's folder is listed under the archive's own path
+			Assert.Equal("2/0/0", counts[sZip]);
+			Assert.Equal(4, counts.Count);
+			Assert.Contains(sZip, nodes);
+		}
+
+		// Each folder that BuildMediaList reports, as LocalAutomator hears of it.
+		static List<string> Search(string sPath, int iMaxDepth)
+		{
+			List<string> found = new List<string>();
+			Utils.IsFolder = Directory.Exists(sPath);
+			Utils.m_ProcessDelegate = delegate(string sDir) {
+				string sName = Utils.GetMappedFileName(sDir);
+				if (!found.Contains(sName == "" ? sDir : sName))
+					found.Add(sName == "" ? sDir : sName);
+			};
+			Utils.m_Depth = delegate(int iDepth) { return iDepth > iMaxDepth; };
+			try
+			{
+				Utils.BuildMediaList(sPath);
+			}
+			finally
+			{
+				Utils.m_ProcessDelegate = null;
+				Utils.m_Depth = null;
+			}
+			return found;
+		}
+
+		[Fact]
+		public void DepthCountsTheFoldersBelowTheSearchedOneInEveryBranch()
+		{
+			new SpiderSettings(false);
+			Utils.SetFileSize(20000);
+			string sRoot = TestSupport.NewFolder();
+			foreach (string sBranch in new string[] {"x", "y", "z"})
+			{
+				TestSupport.WriteFile(sRoot + "/" + sBranch + "/1/in.jpg", BIG);
+				TestSupport.WriteFile(sRoot + "/" + sBranch + "/1/2/out.jpg", BIG);
+			}
+			List<string> found = Search(sRoot, 2);
+			Assert.Equal(3, found.Count);
+			foreach (string sBranch in new string[] {"x", "y", "z"})
+				Assert.Contains(sRoot + "/" + sBranch + "/1", found);
+		}
+
+		[Fact]
+		public void OnlyActiveTypesOverTheMinimumSizeAreFound()
+		{
+			SpiderSettings settings = new SpiderSettings(false);
+			settings.updateFormatUsage("gif", false);
+			Utils.SetFileSize(20000);
+			string sRoot = TestSupport.NewFolder();
+			TestSupport.WriteFile(sRoot + "/big.jpg", BIG);
+			TestSupport.WriteFile(sRoot + "/small.jpg", 20000);
+			TestSupport.WriteFile(sRoot + "/off.gif", BIG);
+			TestSupport.WriteFile(sRoot + "/big.txt", BIG);
+			TestSupport.WriteFile(sRoot + "/Loud.WAV", BIG);
+			try
+			{
+				Utils.IsFolder = true;
+				string[] sList = Utils.BuildMediaList(sRoot);
+				Assert.Equal(new string[] {sRoot + "/big.jpg", sRoot + "/Loud.WAV"}, sList);
+				// a single file is searched as a file
+				Utils.IsFolder = false;
+				Assert.Equal(new string[] {sRoot + "/big.jpg"}, Utils.BuildMediaList(sRoot + "/big.jpg"));
+			}
+			finally
+			{
+				settings.updateFormatUsage("gif", true);
+			}
+		}
+
+		[Fact]
+		public void ArchivesAreSearchedWhenZipIsOnAndMappedToTheirOwnPath()
+		{
+			new SpiderSettings(false);
+			Utils.SetFileSize(20000);
+			string sRoot = TestSupport.NewFolder();
+			// files at the archive's top: the archive's own path; only folders at its top: one entry each
+			string sTop = TestSupport.NewFolder();
+			TestSupport.WriteFile(sTop + "/top.jpg", BIG);
+			TestSupport.WriteFile(sTop + "/inner/deep.jpg", BIG);
+			string sTopZip = Zip(sTop, sRoot + "/top.zip");
+			string sTwo = TestSupport.NewFolder();
+			TestSupport.WriteFile(sTwo + "/one/a.jpg", BIG);
+			TestSupport.WriteFile(sTwo + "/two/b.jpg", BIG);
+			string sTwoZip = Zip(sTwo, sRoot + "/two.zip");
+
+			Utils.m_bZip = true;
+			List<string> found = Search(sRoot, 3);
+			Assert.Equal(3, found.Count);
+			Assert.Contains(sTopZip, found);
+			Assert.Contains(sTwoZip + "\\one", found);
+			Assert.Contains(sTwoZip + "\\two", found);
+
+			// an archive searched by itself
+			Assert.Equal(new string[] {sTopZip}, Search(sTopZip, 3).ToArray());
+
+			Utils.m_bZip = false;
+			try
+			{
+				Assert.Empty(Search(sRoot, 3));
+				Assert.False(Utils.IsOfficeExtension("zip"));
+			}
+			finally
+			{
+				Utils.m_bZip = true;
+			}
+		}
+
+		[Fact]
+		public void OfficeDocumentsAreTakenOnlyWhenTheirOfficeIsThere()
+		{
+			bool bWrd = Utils.m_bWrd, bXL = Utils.m_bXL, bPpt = Utils.m_bPpt;
+			try
+			{
+				// no Office in this registry: Init leaves them off, and no instance is asked for
+				Utils.Init(new SpiderSettings(false));
+				foreach (string sExt in new string[] {"doc", "dot", "xls", "xlt", "ppt", "pps", "pot"})
+				{
+					Assert.False(Utils.IsOfficeExtension(sExt));
+					Assert.Null(OfficeUtils.Office.GetOffice(sExt));
+				}
+				Utils.m_bWrd = true;
+				Assert.True(Utils.IsOfficeExtension("DOC"));
+				Assert.False(Utils.IsOfficeExtension("xls"));
+			}
+			finally
+			{
+				Utils.m_bWrd = bWrd;
+				Utils.m_bXL = bXL;
+				Utils.m_bPpt = bPpt;
+			}
+		}
+	}
+}
