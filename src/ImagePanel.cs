@@ -132,6 +132,9 @@ namespace Spider
 					i ++;
 					continue;
 				}
+				// Mono gives no resolution to a picture that holds none: Windows' 96 dpi
+				if (image.HorizontalResolution == 0)
+					((Bitmap)image).SetResolution(96, 96);
 				// Save the image resolution:("because it will be lost)
 				int iXsize = image.Width;
 				int iYsize = image.Height;

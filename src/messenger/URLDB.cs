@@ -765,6 +765,7 @@ namespace Spider
 				if(dr["URL"].Equals(strURL)) 
 				{
 					dr.Delete();
+					dr.AcceptChanges();
                     return;
 				}
 			}
