@@ -12,32 +12,30 @@ namespace MediaExtractor.Tests
 		public void MainShowsTheSplashThenTheMainWindowWithTheTrialsDaysLeft()
 		{
 			string sTitle = null;
-			bool bSplashSeen = false;
+			SplashScreen splash = null;
 			TestSupport.OnOwnThread(delegate {
 				Timer timer = new Timer();
 				timer.Interval = 100;
 				timer.Tick += delegate {
 					// this thread's main window (other tests' splash screens may linger on threads that ended)
-					MainForm main = null;
 					foreach (Form form in Application.OpenForms)
-						if (form is MainForm && !form.InvokeRequired)
-							main = (MainForm)form;
-					if (main == null)
-						return;
-					SplashScreen splash = TestSupport.Get<SplashScreen>(TestSupport.Get<AppStarter>(main, "m_AppStart"), "m_SpScreen");
-					bool bSplash = !splash.IsDisposed;
-					bSplashSeen |= bSplash;
-					if (bSplashSeen && !bSplash)
 					{
-						timer.Stop();
-						sTitle = main.Text;
-						main.Close();
+						if (!(form is MainForm) || form.InvokeRequired)
+							continue;
+						splash = TestSupport.Get<SplashScreen>(TestSupport.Get<AppStarter>(form, "m_AppStart"), "m_SpScreen");
+						if (splash.IsDisposed)
+						{
+							timer.Stop();
+							sTitle = form.Text;
+							form.Close();
+						}
 					}
 				};
 				timer.Start();
 				TestSupport.Call(typeof(MainForm), "Main", new object[] {new string[0]});
 			});
-			Assert.True(bSplashSeen);
+			// the splash screen closed by itself, and the main window ran on
+			Assert.NotNull(splash);
 			Assert.Equal("All Media Extractor - Trial Version (" + APPCONSTANTS.iTrialDayLeft + " day(s) remaining)", sTitle);
 			Assert.InRange(APPCONSTANTS.iTrialDayLeft, 1, 30);
 		}

@@ -101,7 +101,11 @@ namespace MediaExtractor.Tests
 			thread.IsBackground = true;
 			thread.Start();
 			if (!thread.Join(120000))
+			{
+				// its message loop would share the X connection with the next tests' windows
+				thread.Abort();
 				throw new TimeoutException("The window was still open after two minutes.");
+			}
 			if (exFailed != null)
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exFailed).Throw();
 		}
