@@ -28,6 +28,7 @@ namespace MediaExtractor.Tests
 							timer.Stop();
 							sTitle = form.Text;
 							form.Close();
+							return;
 						}
 					}
 				};
