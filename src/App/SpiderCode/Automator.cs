@@ -51,6 +51,9 @@ namespace Spider
 			pAuto.m_SpSettings = spSettings;
 			pAuto.m_pImageManager = pImageManager;
 			pAuto.m_LocHT = new Hashtable();
+			// the search hands its end back to the form's thread (StopStart), through the form's window:
+			// a search started with the form (the command line) needs that window before the form shows
+			System.IntPtr hWnd = objMainForm.Handle;
 			return pAuto;
 		}
 
