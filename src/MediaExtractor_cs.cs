@@ -1623,7 +1623,8 @@ namespace Spider {
 
 		public void StopStart() {
 			if (InvokeRequired) {
-				Invoke(new MethodInvoker(StopStart));
+				if (!IsDisposed)
+					Invoke(new MethodInvoker(StopStart));
 				return;
 			}
 			if (mnu_Search.Text.Equals("&Start Search")) {
@@ -1812,6 +1813,10 @@ namespace Spider {
 		}
 
 		public void SetLastURL(string str) {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { SetLastURL(str); }));
+				return;
+			}
 			textOutput.Text = str + "\r\n" + textOutput.Text;
 			textOutput.Refresh();
 		}
@@ -1821,6 +1826,10 @@ namespace Spider {
 			statusBar1.Refresh();
 		}
 		public void SetProcessedCount(string str, String strUrl) {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { SetProcessedCount(str, strUrl); }));
+				return;
+			}
 			//Increment Ticks
 			m_lLastUrlTicks = DateTime.Now.Ticks;
 			pnlURL.Text = strUrl;
@@ -1831,6 +1840,10 @@ namespace Spider {
 		private void Stop_Click(object sender, EventArgs e) {}
 
 		public void ClearOutput() {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { ClearOutput(); }));
+				return;
+			}
 			textOutput.Text = "";
 			processedURLs.Text = "0";
 			TimeOutTicks.Text = "0";
@@ -1838,6 +1851,10 @@ namespace Spider {
 		}
 
 		public bool SelectProcessedNode(string strUrl) {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { SelectProcessedNode(strUrl); }));
+				return true;
+			}
 			try {
 				if (m_PreviousNode != null) {
 					m_PreviousNode.BackColor = treeView1.BackColor;
@@ -2761,6 +2778,10 @@ namespace Spider {
 		This one gets called from the ImageManager class immediately after it knows how many items it has to work with. */
 
 		public void ProgessInit(int iMax, string sComment) {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { ProgessInit(iMax, sComment); }));
+				return;
+			}
 			pnlProgess.Text = sComment;
 			pnlProgess.Width = sComment.Length * 6;
 			statusBar1.Refresh();
@@ -2773,6 +2794,10 @@ namespace Spider {
 		/* The following two functions are the delegate callbacks for the Utilities.fProgInit and Utilities.fpProgStep.
 					This one gets called from the ImageManager class immediately after it does a single ProgressBar Step. */
 		public void ProgessStep() {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { ProgessStep(); }));
+				return;
+			}
 			this.progressBar1.PerformStep();
 
 			if (progressBar1.Value >= progressBar1.Maximum)
@@ -2792,6 +2817,10 @@ namespace Spider {
 		/* The following callbacks also get called from the ImageManager Class.  It gets called when the ImageManager instance
 				knows that it is done filling the ProgressBar that's sitting in the statusbar. */
 		public void ProgessFinish() {
+			if (InvokeRequired) {
+				BeginInvoke(new MethodInvoker(delegate { ProgessFinish(); }));
+				return;
+			}
 			//This one will set the ProgessBar to 0% once again
 
 			progressBar1.Value = 0;

@@ -76,7 +76,9 @@ namespace MediaExtractor.Tests
 		{
 			MainForm form = new MainForm(args);
 			form.Show();
-			Pump(() => false, 200);
+			// as at a start, the splash screen goes before the window is used: none lingers on a thread that ended
+			Form splash = Get<Form>(Get<AppStarter>(form, "m_AppStart"), "m_SpScreen");
+			Pump(() => splash.IsDisposed, 10000);
 			return form;
 		}
 
