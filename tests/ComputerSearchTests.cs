@@ -14,6 +14,16 @@ namespace MediaExtractor.Tests
 	{
 		const int BIG = 30000;	// over the default minimum size (20000 bytes)
 
+		// Utils' delegates are static: an earlier test's window may still be named in them
+		public ComputerSearchTests()
+		{
+			Utils.m_ItemExploredDelegate = null;
+			Utils.m_Closing = null;
+			Utils.m_ProgInit = null;
+			Utils.m_ProgStep = null;
+			Utils.m_ProgFinish = null;
+		}
+
 		// a zip of sFolder's files, with their folders, written at sZip
 		static string Zip(string sFolder, string sZip)
 		{
