@@ -25,12 +25,12 @@ namespace Spider
 			StrUrl = m_objMainForm.textUrl.Text;
 			Utils.IsFolder = Directory.Exists(StrUrl);
 			Utils.m_ProcessDelegate = new fProcessDir(ProcessDir);
-			Utils.m_ItemExploredDelegate = new fItemExplored(ItemExplored);
+			Utils.m_ItemExploredDelegate = new fItemExplored(m_objMainForm.SetLastURL);
 			Utils.m_Closing = new fClosing(IsClosing);
 			Utils.m_Depth = new fDepth(IsTooDeep);
-			Utils.m_ProgInit = new fProgInit(ProgInit);
-			Utils.m_ProgStep = new fProgStep(ProgStep);
-			Utils.m_ProgFinish = new fProgFinish(ProgFinish);
+			Utils.m_ProgInit = new fProgInit(m_objMainForm.ProgessInit);
+			Utils.m_ProgStep = new fProgStep(m_objMainForm.ProgessStep);
+			Utils.m_ProgFinish = new fProgFinish(m_objMainForm.ProgessFinish);
 			m_objMainForm.timerUrl.Start();
 			Thread thr = new Thread(new ThreadStart(this.Process));
 			thr.Start();
@@ -70,7 +70,7 @@ namespace Spider
 		#endregion
 
 		#region Utils callbacks
-		// They come from the worker thread: the form's controls change on the form's thread.
+		// They come from the worker thread: the tree changes on the form's thread (the form's output and progress bar see to their own).
 
 		/// <summary>
 		/// A folder where media were found: it goes into the tree and the status list
@@ -95,26 +95,6 @@ namespace Spider
 			}
 			Utils.CopyBinaryFiles(sDir, m_pImageManager.GetDirforUrl(sName), false);
 			m_objMainForm.UpdateStatusListStarter();
-		}
-
-		private void ItemExplored(string sPath)
-		{
-			m_objMainForm.Invoke(new fItemExplored(m_objMainForm.SetLastURL), new object[] {sPath});
-		}
-
-		private void ProgInit(int iMax, string sComment)
-		{
-			m_objMainForm.Invoke(new fProgInit(m_objMainForm.ProgessInit), new object[] {iMax, sComment});
-		}
-
-		private void ProgStep()
-		{
-			m_objMainForm.Invoke(new fProgStep(m_objMainForm.ProgessStep));
-		}
-
-		private void ProgFinish()
-		{
-			m_objMainForm.Invoke(new fProgFinish(m_objMainForm.ProgessFinish));
 		}
 
 		private bool IsClosing()
