@@ -58,15 +58,11 @@ namespace MediaExtractor.Tests
 			return Searched(form);
 		}
 
-		// waits for the search begun to end; its thread sets the window's controls itself (the list,
-		// the output box), so the window paints nothing until that thread is done
+		// waits for the search begun to end: its thread hands its end to the window's
 		static ListView Searched(MainForm form)
 		{
-			for (int i = 0; i < 1500 && form.timerUrl.Enabled; i++)
-				System.Threading.Thread.Sleep(20);
-			System.Threading.Thread.Sleep(500);
 			Button btnGo = TestSupport.Get<Button>(form, "btnGo");
-			Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000), "the search did not end");
+			Assert.True(TestSupport.Pump(() => !form.timerUrl.Enabled && btnGo.Text == "&Start", 60000), "the search did not end");
 			ListView list = TestSupport.Get<ListView>(form, "listViewUrl");
 			Assert.Equal(2, list.Items.Count);
 			return list;

@@ -92,6 +92,9 @@ namespace MediaExtractor.Tests
 			System.Threading.Thread thread = new System.Threading.Thread(delegate() {
 				try
 				{
+					// Mono keeps a window timer started on a thread without a message queue aside, for
+					// whichever thread next activates a window: the thread has its queue first
+					Application.DoEvents();
 					body();
 				}
 				catch (Exception ex)
