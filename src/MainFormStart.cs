@@ -3,7 +3,8 @@ namespace Spider {
 	using System.Windows.Forms;
 
 	public partial class MainForm {
-		/* While the splash screen shows, the main window starts minimized: the splash screen shows it when it closes. */
+		/* The splash screen stays on top of the main window until it closes. The main window does not start
+		   minimized: Mono can't restore a window that a window manager such as openbox shows minimized. */
 		[STAThread]
 		static void Main(string[] args) {
 			if(APPCONSTANTS.bTrialVersion && APPCONSTANTS.iTrialDayLeft <= 0) {
@@ -11,13 +12,8 @@ namespace Spider {
 				return;
 			}
 			MainForm MyForm = new MainForm(args);
-			if(!MyForm.IsDisposed) {
-				foreach(Form form in Application.OpenForms) {
-					if(form is SplashScreen)
-						MyForm.WindowState = FormWindowState.Minimized;
-				}
+			if(!MyForm.IsDisposed)
 				Application.Run(MyForm);
-			}
 		}
 	}
 }
