@@ -277,7 +277,7 @@ namespace Spider {
 			string ext;
 
 			ext = SpiderSettings.GetExtension(sPath);
-			if(ext.ToLower() == "zip") {
+			if(ext != null && ext.ToLower() == "zip") {
 				m_sAutoSavePath = sPath;
 			}
 			else {
@@ -1737,7 +1737,7 @@ namespace Spider {
 								if(m_sAutoSavePath == "")
 									SaveMedia(SaveMediaType.ManyDir, false, true, m_SpSettings.DestOutputPath);
 								else
-									SaveMedia(SaveMediaType.ManyDir, false, false, m_sAutoSavePath);
+									SaveMedia(SaveMediaType.ManyDir, false, Directory.Exists(m_sAutoSavePath), m_sAutoSavePath);
 
 								m_sAutoSavePath = "";
 							}

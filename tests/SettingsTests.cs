@@ -209,7 +209,7 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
-		public void AutomationSettingsMakeACommandLineSearchSaveToTheZipAndClose()
+		public void AutomationSettingsMakeACommandLineSearchSaveToTheZipOrFolderAndClose()
 		{
 			using (new SavedRegistry())
 			{
@@ -234,29 +234,33 @@ namespace MediaExtractor.Tests
 				string sFolder = TestSupport.NewFolder();
 				WritePicture(Path.Combine(sFolder, "big.jpg"), 300);
 				WritePicture(Path.Combine(sFolder, "tiny.jpg"), 8);
-				string sZip = Path.Combine(TestSupport.NewFolder(), "found.zip");
+				string sZip = Path.Combine(TestSupport.NewFolder(), "found.zip"), sDir = TestSupport.NewFolder();
 				bool bLeftOpen = false;
-				TestSupport.OnOwnThread(delegate {
-					// Main runs the window until it closes: should it stay, close it after a while
-					Timer timer = new Timer();
-					timer.Interval = 60000;
-					timer.Tick += delegate {
+				foreach (string sTarget in new string[] {sZip, sDir})
+					TestSupport.OnOwnThread(delegate {
+						// Main runs the window until it closes: should it stay, close it after a while
+						Timer timer = new Timer();
+						timer.Interval = 60000;
+						timer.Tick += delegate {
+							timer.Stop();
+							bLeftOpen = true;
+							foreach (Form open in new ArrayList(Application.OpenForms))
+								open.Close();
+						};
+						timer.Start();
+						TestSupport.Call(typeof(MainForm), "Main", new object[] {new string[] {"Local", sFolder, sTarget}});
 						timer.Stop();
-						bLeftOpen = true;
-						foreach (Form open in new ArrayList(Application.OpenForms))
-							open.Close();
-					};
-					timer.Start();
-					TestSupport.Call(typeof(MainForm), "Main", new object[] {new string[] {"Local", sFolder, sZip}});
-					timer.Stop();
-				});
+					});
 
 				Assert.False(bLeftOpen);
 				ArrayList aNames = new ArrayList();
 				using (ZipArchive zip = ZipFile.OpenRead(sZip))
 					foreach (ZipArchiveEntry entry in zip.Entries)
 						aNames.Add(entry.Name);
-				Assert.Equal(new object[] {"big.jpg"}, aNames.ToArray());
+				// a folder is saved into, one folder per entry
+				foreach (string sFile in Directory.GetFiles(sDir, "*", SearchOption.AllDirectories))
+					aNames.Add(Path.GetFileName(sFile));
+				Assert.Equal(new object[] {"big.jpg", "big.jpg"}, aNames.ToArray());
 			}
 		}
 
