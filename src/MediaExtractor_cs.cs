@@ -1934,7 +1934,7 @@ namespace Spider {
 			}
 		}
 		private void mnuStop_Click(object sender, EventArgs e) {
-			if (treeView1.SelectedNode.Text.Equals(m_Auto.StrUrl)) {
+			if (m_Auto != null && treeView1.SelectedNode.Text.Equals(m_Auto.StrUrl)) {
 				if (DialogResult.Yes == MessageBox.Show("Do you want to stop search of: "+m_Auto.StrUrl+" search?","Stop URL search", MessageBoxButtons.YesNo, MessageBoxIcon.Stop)) {
 					m_pImageManager.setUrlStatus(m_Auto.StrUrl);
 					HtmlParser.Quit = true;
@@ -2586,13 +2586,13 @@ namespace Spider {
 		}
 
 		private void lblImagePanel_DragEnter(object sender, System.Windows.Forms.DragEventArgs e) {
-			if (e.Data.GetDataPresent("FromUrlView")) {
+			if (e.Data.GetDataPresent("Text") && e.Data.GetData(DataFormats.Text).Equals("FromUrlView")) {
 				e.Effect = DragDropEffects.Copy;
 			}
 		}
 
 		private void lblImagePanel_DragOver(object sender, System.Windows.Forms.DragEventArgs e) {
-			if (e.Data.GetDataPresent("FromUrlView")) {
+			if (e.Data.GetDataPresent("Text") && e.Data.GetData(DataFormats.Text).Equals("FromUrlView")) {
 				e.Effect = DragDropEffects.Copy;
 			}		
 		}

@@ -232,7 +232,25 @@ namespace MediaExtractor.Tests
 					aViewed.Add(Path.GetFileName(sFile));
 				aViewed.Sort(StringComparer.Ordinal);
 				Assert.Equal(new object[] {"big1.gif", "big2.gif", "big3.gif", "sound.wav"}, aViewed.ToArray());
+
+				// the tree's Stop once the search has ended: nothing is left to stop
+				tree.SelectedNode = tree.Nodes[0];
+				TestSupport.Call(form, "mnuStop_Click", null, EventArgs.Empty);
 			});
+		}
+
+		[Fact]
+		public void TheCommandLineRefusesAnInvalidUrl()
+		{
+			ArrayList messages = new ArrayList();
+			TestSupport.OnOwnThread(delegate {
+				using (Dialogs d = new Dialogs())
+				{
+					TestSupport.StartMainForm("Web", "abc").Close();
+					messages.AddRange(d.Messages);
+				}
+			});
+			Assert.Equal(new object[] {"Invalid URI:abc"}, messages.ToArray());
 		}
 
 		[Fact]

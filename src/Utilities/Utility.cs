@@ -598,7 +598,7 @@ namespace Utilities
 		public static string FixUrl(string strUrl)
 		{
 			string str = strUrl;
-			if (str != "")
+			if (str.Length >= 4)
 			{
 				switch(str.Substring(str.Length - 4, 4).ToLower())
 				{
