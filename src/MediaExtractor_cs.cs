@@ -2540,7 +2540,7 @@ namespace Spider {
 				m_pImageManager.KeyWords.Close();
 
 			//if we had an aborted search because user closed the app clean the temporary media files
-			string sTempPath = System.IO.Path.GetTempPath() + "MediaExtractor";
+			string sTempPath = System.IO.Path.GetTempPath() + Utilities.Utils.TEMPDIR;
 			if(System.IO.Directory.Exists(sTempPath)) {
 				try {
 					System.IO.Directory.Delete(sTempPath, true);

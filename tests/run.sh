@@ -7,6 +7,8 @@ cd "$(dirname "$0")/.."
 [ -n "$NO_BUILD" ] || dotnet build tests/MediaExtractor.Tests.csproj -nologo -v q -clp:ErrorsOnly
 OUT="${TESTS_OUT:-tests/bin/Debug/net48}"
 export HOME="$(mktemp -d)"
+# a temporary folder of its own: the program extracts archives into randomly named folders there
+export TMPDIR="$HOME"
 sh stubs/seed-registry.sh
 export MONO_IOMAP=all PATH="$PWD/stubs:$PATH"
 set +e
