@@ -1133,8 +1133,8 @@ namespace Spider {
 			this.lblImagePanel.TabIndex = 1;
 			this.lblImagePanel.Text = "4. Visualize found Media";
 			this.lblImagePanel.DragDrop += new System.Windows.Forms.DragEventHandler(this.lblImagePanel_DragDrop);
-			this.lblImagePanel.DragEnter += new System.Windows.Forms.DragEventHandler(this.lblImagePanel_DragEnter);
-			this.lblImagePanel.DragOver += new System.Windows.Forms.DragEventHandler(this.lblImagePanel_DragOver);
+			this.lblImagePanel.DragEnter += new System.Windows.Forms.DragEventHandler(this.View_DragEnter);
+			this.lblImagePanel.DragOver += new System.Windows.Forms.DragEventHandler(this.View_DragOver);
 			// 
 			// lblLoading
 			// 
@@ -2586,13 +2586,13 @@ namespace Spider {
 		}
 
 		private void lblImagePanel_DragEnter(object sender, System.Windows.Forms.DragEventArgs e) {
-			if (e.Data.GetDataPresent("Text") && e.Data.GetData(DataFormats.Text).Equals("FromUrlView")) {
+			if (e.Data.GetDataPresent("FromUrlView")) {
 				e.Effect = DragDropEffects.Copy;
 			}
 		}
 
 		private void lblImagePanel_DragOver(object sender, System.Windows.Forms.DragEventArgs e) {
-			if (e.Data.GetDataPresent("Text") && e.Data.GetData(DataFormats.Text).Equals("FromUrlView")) {
+			if (e.Data.GetDataPresent("FromUrlView")) {
 				e.Effect = DragDropEffects.Copy;
 			}		
 		}
