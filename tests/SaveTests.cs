@@ -127,20 +127,24 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
-		public void SaveAfterAComputerSearchCopiesEachEntryIntoAFolderOfItsOwnWhileTheWaitWindowShows()
+		public void SaveAfterAComputerSearchCopiesAllOrTheCheckedEntriesIntoFoldersOfTheirOwn()
 		{
-			string sRoot = Pictures(), sDest = TestSupport.NewFolder();
+			string sRoot = Pictures(), sDest = TestSupport.NewFolder(), sChecked = TestSupport.NewFolder();
 			string sA = null, sB = null, sError = "";
 			List<string> shown = new List<string>();
 			OnOwnThread(delegate(MainForm form) {
-				Search(form, sRoot);
+				ListView list = Search(form, sRoot);
 				sA = Dir(form, sRoot + "/alpha");
 				sB = Dir(form, sRoot + "/beta");
 				sError = Answer(form, "Save", shown, sDest, "radFolder", "radManyDir", "radCopyAll");
+				foreach (ListViewItem item in list.Items)
+					item.Checked = item.Text == sRoot + "/beta";
+				Answer(form, "Save", null, sChecked, "radFolder", "radManyDir", "radMediaChecked");
 			});
 			Assert.Null(sError);
 			Assert.Contains("Frm_Wait", shown);
 			Assert.Equal(Series(sA, sB), Files(sDest));
+			Assert.Equal(sB + "/a1.jpg:30001 " + sB + "/b1.jpg:30000", Files(sChecked));
 		}
 
 		[Fact]
@@ -159,25 +163,6 @@ namespace MediaExtractor.Tests
 			// the second a1.jpg comes in under its folder's name before its own
 			Assert.Single(asFiles, s => s.EndsWith("a1.jpg:30000"));
 			Assert.Single(asFiles, s => s.EndsWith("a1.jpg:30001"));
-		}
-
-		[Fact]
-		public void CheckedCopiesOnlyTheCheckedEntriesAndAllCopiesEveryEntry()
-		{
-			string sRoot = Pictures(), sChecked = TestSupport.NewFolder(), sAll = TestSupport.NewFolder();
-			string sA = null, sB = null;
-			OnOwnThread(delegate(MainForm form) {
-				ListView list = Search(form, sRoot);
-				sA = Dir(form, sRoot + "/alpha");
-				sB = Dir(form, sRoot + "/beta");
-				foreach (ListViewItem item in list.Items)
-					item.Checked = item.Text == sRoot + "/beta";
-				Answer(form, "Save", null, sChecked, "radFolder", "radManyDir", "radMediaChecked");
-				Answer(form, "Save", null, sAll, "radFolder", "radManyDir", "radCopyAll");
-			});
-			Assert.Equal(sB + "/a1.jpg:30001 " + sB + "/b1.jpg:30000", Files(sChecked));
-			Assert.Equal(2, Directory.GetDirectories(sAll).Length);
-			Assert.True(Directory.Exists(Path.Combine(sAll, sA)));
 		}
 
 		// the archive's entries, sorted

@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using Spider;
-using WMPLib;
 using Xunit;
 
 namespace MediaExtractor.Tests
@@ -55,6 +54,17 @@ namespace MediaExtractor.Tests
 			listViewUrl.Items.Add(new ListViewItem(strUrl)).Selected = true;
 			TestSupport.Call(form, "AddToView", false);
 			return sDir;
+		}
+
+		// what the player was asked, as its stand-in logs it ("play <file>", "stop <file>"), since the log was deleted
+		static readonly string PLAYERLOG = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WMPLib.log");
+
+		static string[] PlayerRequests()
+		{
+			ArrayList aRequests = new ArrayList();
+			foreach (string sLine in File.ReadAllLines(PLAYERLOG))
+				aRequests.Add(sLine.Substring(sLine.IndexOf(' ') + 1));
+			return (string[])aRequests.ToArray(typeof(string));
 		}
 
 		static ArrayList Thumbnails(MainForm form)
@@ -122,7 +132,7 @@ namespace MediaExtractor.Tests
 		public void ViewShowsThumbnailsPreviewsPicturesPlaysMediaCyclesAndRunsTheSlideShow()
 		{
 			OnOwnThread(delegate(MainForm form) {
-				WindowsMediaPlayer.Requests.Clear();
+				File.Delete(PLAYERLOG);
 				ViewFound(form, "wide.gif", "sound.wav", "clip.avi", "tall.gif");
 
 				ArrayList aThumbs = Thumbnails(form);
@@ -152,8 +162,7 @@ namespace MediaExtractor.Tests
 				Assert.Equal(sClip, player.FileName);
 				PressPictureTool(form, 2);
 				Assert.Equal(sSound, player.FileName);
-				Assert.Equal(new string[] {"play " + sClip, "stop " + sClip, "play " + sSound}, WindowsMediaPlayer.Requests.ToArray());
-				Assert.Contains("play " + sSound, File.ReadAllText(WindowsMediaPlayer.LogPath));
+				Assert.Equal(new string[] {"play " + sClip, "stop " + sClip, "play " + sSound}, PlayerRequests());
 
 				// Previous twice: back through the video to the last picture, the player stopped
 				PressPictureTool(form, 1);
@@ -161,7 +170,7 @@ namespace MediaExtractor.Tests
 				Assert.True(picbox.Visible);
 				Assert.False(player.Visible);
 				Assert.Equal(wide.Tag, picbox.Tag);
-				Assert.Equal("stop " + sClip, WindowsMediaPlayer.Requests[WindowsMediaPlayer.Requests.Count - 1]);
+				Assert.Equal("stop " + sClip, PlayerRequests()[PlayerRequests().Length - 1]);
 
 				// View all returns to the thumbnails
 				PressPictureTool(form, 4);
@@ -226,7 +235,7 @@ namespace MediaExtractor.Tests
 		public void DeleteRemovesTheCheckedOrThePreviewedFilesFromTheViewTheViewedSetAndTheDisk()
 		{
 			OnOwnThread(delegate(MainForm form) {
-				WindowsMediaPlayer.Requests.Clear();
+				File.Delete(PLAYERLOG);
 				string sDir = ViewFound(form, "a.gif", "b.gif", "c.gif", "d.wav", "e.avi");
 				ImageManager im = TestSupport.Get<ImageManager>(form, "m_pImageManager");
 				ArrayList aThumbs = Thumbnails(form);
@@ -246,7 +255,7 @@ namespace MediaExtractor.Tests
 				((ButtonCheckPanel)Thumbnails(form)[2]).btn.PerformClick();
 				Assert.Equal(sSound, player.FileName);
 				PressPictureTool(form, 5);
-				Assert.Equal(new string[] {"play " + sSound, "stop " + sSound}, WindowsMediaPlayer.Requests.ToArray());
+				Assert.Equal(new string[] {"play " + sSound, "stop " + sSound}, PlayerRequests());
 				Assert.Equal("b.gif", Path.GetFileName((string)picbox.Tag));
 				Assert.Equal(new string[] {"b.gif", "c.gif"}, Names(im.GetViewedFolder()));
 				Assert.False(File.Exists(sSound));

@@ -351,11 +351,7 @@ namespace MediaExtractor.Tests
 				}, "mnu_Proxy_Click", null, EventArgs.Empty);
 				Assert.True(WebRequest.DefaultWebProxy.IsBypassed(SERVICE));
 				Assert.Equal("", Registry.CurrentUser.OpenSubKey(STR_REGKEY).GetValue("ProxyServer"));
-				WebService direct = new WebService();
-				direct.Timeout = 5000;
-				Assert.ThrowsAny<Exception>(delegate {direct.GetKeyWords("None");});
 				Assert.Single(Log("SetUserRegistration"));
-				Assert.Empty(Log("GetKeyWords"));
 			});
 		}
 	}

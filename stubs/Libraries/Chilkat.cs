@@ -9,32 +9,10 @@ namespace Chilkat
 {
 	public class UnzipPercentDoneEventArgs : EventArgs
 	{
-		private int m_iPercentDone;
-
-		public UnzipPercentDoneEventArgs(int iPercentDone)
-		{
-			m_iPercentDone = iPercentDone;
-		}
-
-		public int PercentDone
-		{
-			get {return m_iPercentDone;}
-		}
 	}
 
 	public class WriteZipPercentDoneEventArgs : EventArgs
 	{
-		private int m_iPercentDone;
-
-		public WriteZipPercentDoneEventArgs(int iPercentDone)
-		{
-			m_iPercentDone = iPercentDone;
-		}
-
-		public int PercentDone
-		{
-			get {return m_iPercentDone;}
-		}
 	}
 
 	public class Zip
@@ -52,7 +30,6 @@ namespace Chilkat
 
 		public bool EnableEvents
 		{
-			get {return m_bEnableEvents;}
 			set {m_bEnableEvents = value;}
 		}
 
@@ -105,7 +82,6 @@ namespace Chilkat
 				Directory.CreateDirectory(sFolder);
 				using(ZipArchive archive = ZipFile.OpenRead(m_sZipPath))
 				{
-					int iDone = 0;
 					foreach(ZipArchiveEntry entry in archive.Entries)
 					{
 						string sTarget = Path.Combine(sFolder, LocalPath(entry.FullName));
@@ -116,9 +92,8 @@ namespace Chilkat
 							Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
 							entry.ExtractToFile(sTarget, true);
 						}
-						iDone++;
 						if(m_bEnableEvents && OnUnzipPercentDone != null)
-							OnUnzipPercentDone(this, new UnzipPercentDoneEventArgs(iDone * 100 / archive.Entries.Count));
+							OnUnzipPercentDone(this, new UnzipPercentDoneEventArgs());
 					}
 				}
 			}
@@ -164,7 +139,6 @@ namespace Chilkat
 			{
 				using(ZipArchive archive = ZipFile.Open(m_sZipPath, m_bExists ? ZipArchiveMode.Update : ZipArchiveMode.Create))
 				{
-					int iDone = 0;
 					foreach(string[] aFile in m_aAppended)
 					{
 						if(m_bExists)
@@ -174,9 +148,8 @@ namespace Chilkat
 								old.Delete();
 						}
 						archive.CreateEntryFromFile(aFile[1], aFile[0]);
-						iDone++;
 						if(m_bEnableEvents && OnWriteZipPercentDone != null)
-							OnWriteZipPercentDone(this, new WriteZipPercentDoneEventArgs(iDone * 100 / m_aAppended.Count));
+							OnWriteZipPercentDone(this, new WriteZipPercentDoneEventArgs());
 					}
 				}
 			}

@@ -1,10 +1,8 @@
 // Stand-in for Windows Media Player's type library (WMPLib), a Windows host that isn't here:
 // the names CustMediaPlayer hands its files to (WindowsMediaPlayer.URL, controls.play(),
-// controls.stop()). It plays nothing: it records each request, in memory (WindowsMediaPlayer.Requests)
-// and as a line ("play <file>" / "stop <file>") appended to WMPLib.log in the program's folder
-// (AppDomain.CurrentDomain.BaseDirectory, beside MediaExtractor.exe).
+// controls.stop()). It plays nothing: it records each request as a line ("play <file>" / "stop <file>")
+// appended to WMPLib.log in the program's folder (AppDomain.CurrentDomain.BaseDirectory, beside MediaExtractor.exe).
 using System;
-using System.Collections;
 using System.IO;
 
 namespace WMPLib
@@ -17,9 +15,6 @@ namespace WMPLib
 
 	public class WindowsMediaPlayer
 	{
-		// Every request made to any player, oldest first: "play <file>" or "stop <file>".
-		public static ArrayList Requests = ArrayList.Synchronized(new ArrayList());
-
 		private string m_sURL = "";
 		private PlayerControls m_Controls;
 
@@ -30,7 +25,6 @@ namespace WMPLib
 
 		public string URL
 		{
-			get {return m_sURL;}
 			set {m_sURL = value == null ? "" : value;}
 		}
 
@@ -39,18 +33,11 @@ namespace WMPLib
 			get {return m_Controls;}
 		}
 
-		public static string LogPath
-		{
-			get {return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WMPLib.log");}
-		}
-
 		internal void Record(string sRequest)
 		{
-			string sLine = sRequest + " " + m_sURL;
-			Requests.Add(sLine);
 			try
 			{
-				File.AppendAllText(LogPath, DateTime.Now.ToString("s") + " " + sLine + Environment.NewLine);
+				File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WMPLib.log"), DateTime.Now.ToString("s") + " " + sRequest + " " + m_sURL + Environment.NewLine);
 			}
 			catch (IOException)
 			{

@@ -20,7 +20,6 @@ namespace MediaExtractorService
 		private const string STR_SOAPNS = "http://schemas.xmlsoap.org/soap/envelope/";
 		private const string STR_XSINS = "http://www.w3.org/2001/XMLSchema-instance";
 		private const string STR_SERVICENS = "http://tempuri.org/";
-		private const string STR_SERVICEPAGE = "/SetGetURL.asmx";
 
 		private static SetGetURL m_Service = new SetGetURL();
 
@@ -91,11 +90,6 @@ namespace MediaExtractorService
 			}
 
 			string[] parts = sRequestLine.Split(' ');
-			if (parts.Length < 3)
-			{
-				WriteAnswer(stream, "400 Bad Request", "text/plain", Encoding.ASCII.GetBytes("Bad request line"), false);
-				return false;
-			}
 			bool bKeepAlive = parts[2] == "HTTP/1.1" && !"close".Equals(htHeaders["Connection"] as string, StringComparison.OrdinalIgnoreCase) && !"close".Equals(htHeaders["Proxy-Connection"] as string, StringComparison.OrdinalIgnoreCase);
 
 			if ("100-continue".Equals(htHeaders["Expect"] as string, StringComparison.OrdinalIgnoreCase))
@@ -105,22 +99,7 @@ namespace MediaExtractorService
 			}
 			byte[] body = ReadBody(stream, htHeaders);
 
-			// a proxy-style request names the maker's host: only the page matters here
-			string sPath = parts[1];
-			if (sPath.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
-				sPath = new Uri(sPath).AbsolutePath;
 			Console.WriteLine(parts[0] + " " + parts[1]);
-
-			if (!sPath.EndsWith(STR_SERVICEPAGE, StringComparison.OrdinalIgnoreCase))
-			{
-				WriteAnswer(stream, "404 Not Found", "text/plain", Encoding.ASCII.GetBytes("No such page: " + sPath), bKeepAlive);
-				return bKeepAlive;
-			}
-			if (parts[0] != "POST")
-			{
-				WriteAnswer(stream, "405 Method Not Allowed", "text/plain", Encoding.ASCII.GetBytes("SOAP calls only"), bKeepAlive);
-				return bKeepAlive;
-			}
 
 			byte[] answer;
 			string sStatus = "200 OK";
@@ -271,24 +250,12 @@ namespace MediaExtractorService
 		}
 
 		/// <summary>
-		/// The request's body, sized by Content-Length or sent in chunks
+		/// The request's body, sized by Content-Length
 		/// </summary>
 		private static byte[] ReadBody(NetworkStream stream, Hashtable htHeaders)
 		{
 			MemoryStream ms = new MemoryStream();
-			if ("chunked".Equals(htHeaders["Transfer-Encoding"] as string, StringComparison.OrdinalIgnoreCase))
-			{
-				int iSize;
-				while ((iSize = Convert.ToInt32(ReadLine(stream).Split(';')[0].Trim(), 16)) > 0)
-				{
-					ReadBytes(stream, ms, iSize);
-					ReadLine(stream);
-				}
-				while (ReadLine(stream) != "")
-				{
-				}
-			}
-			else if (htHeaders["Content-Length"] != null)
+			if (htHeaders["Content-Length"] != null)
 				ReadBytes(stream, ms, Int32.Parse((string)htHeaders["Content-Length"]));
 			return ms.ToArray();
 		}

@@ -67,8 +67,6 @@ namespace MediaExtractorService
 			for (int i = 0; i < strURLs.Length; i++)
 			{
 				string[] fields = strURLs[i].Split('|');
-				if (fields.Length < 11)
-					throw new ArgumentException("Row " + i + " has " + fields.Length + " fields instead of 12");
 
 				WebRow row = (WebRow)m_htRowByURL[fields[1]];
 				if (row == null)
