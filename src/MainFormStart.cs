@@ -4,13 +4,10 @@ namespace Spider {
 
 	public partial class MainForm {
 		/* The splash screen stays on top of the main window until it closes. The main window does not start
-		   minimized: Mono can't restore a window that a window manager such as openbox shows minimized. */
+		   minimized: Mono can't restore a window that a window manager such as openbox shows minimized.
+		   A window refused by the trial has disposed itself. */
 		[STAThread]
 		static void Main(string[] args) {
-			if(APPCONSTANTS.bTrialVersion && APPCONSTANTS.iTrialDayLeft <= 0) {
-				MessageBox.Show("The trial period of All Media Extractor is over.", "Trial Version", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-				return;
-			}
 			MainForm MyForm = new MainForm(args);
 			if(!MyForm.IsDisposed)
 				Application.Run(MyForm);

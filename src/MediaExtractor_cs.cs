@@ -159,6 +159,11 @@ namespace Spider {
 			m_Auto = null;
 			if(APPCONSTANTS.bTrialVersion) {
 				this.Text = this.Text + " - Trial Version (" + APPCONSTANTS.iTrialDayLeft.ToString() + " day(s) remaining)";
+				if(APPCONSTANTS.iTrialDayLeft <= 0) {
+					MessageBox.Show("The trial period of All Media Extractor is over.", "Trial Version", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					Dispose();
+					return;
+				}
 			}
 
 			m_TreeTable = new Hashtable();

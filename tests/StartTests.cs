@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using Spider;
@@ -39,6 +40,32 @@ namespace MediaExtractor.Tests
 			Assert.NotNull(splash);
 			Assert.Equal("All Media Extractor - Trial Version (" + APPCONSTANTS.iTrialDayLeft + " day(s) remaining)", sTitle);
 			Assert.InRange(APPCONSTANTS.iTrialDayLeft, 1, 30);
+		}
+
+		[Fact]
+		public void AnExpiredTrialEndsTheStartAndTheCommandLineAtItsMessage()
+		{
+			int iDaysLeft = APPCONSTANTS.iTrialDayLeft;
+			ArrayList messages = new ArrayList();
+			APPCONSTANTS.iTrialDayLeft = 0;
+			try
+			{
+				TestSupport.OnOwnThread(delegate {
+					using (Dialogs d = new Dialogs())
+					{
+						// Main runs no window that the trial refused (this would wait for it), nor does a test
+						TestSupport.Call(typeof(MainForm), "Main", new object[] {new string[] {"Local", TestSupport.NewFolder()}});
+						Assert.ThrowsAny<ObjectDisposedException>(delegate {TestSupport.StartMainForm();});
+						messages.AddRange(d.Messages);
+					}
+				});
+			}
+			finally
+			{
+				APPCONSTANTS.iTrialDayLeft = iDaysLeft;
+			}
+			const string OVER = "The trial period of All Media Extractor is over.";
+			Assert.Equal(new object[] {OVER, OVER}, messages.ToArray());
 		}
 
 		[Fact]
