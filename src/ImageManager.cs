@@ -706,7 +706,7 @@ namespace Spider
 						{
 							Int32 iRand;
 							Random randNum = new Random(DateTime.Now.Millisecond);
-							iRand  = randNum.Next(1000000,9999999);
+							do {iRand  = randNum.Next(1000000,9999999);}while (Image_HT.ContainsKey(iRand.ToString() + fiSource.Name));
 							Image_HT.Add(iRand.ToString() + fiSource.Name, fiSource.FullName);
 						}
 						else

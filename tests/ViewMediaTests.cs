@@ -43,6 +43,7 @@ namespace MediaExtractor.Tests
 			foreach (string sName in asNames)
 			{
 				string sPath = Path.Combine(sDir, sName);
+				Directory.CreateDirectory(Path.GetDirectoryName(sPath));
 				if (sName.StartsWith("wide"))
 					WritePicture(sPath, 300, 100);
 				else if (sName.EndsWith(".gif"))
@@ -197,6 +198,15 @@ namespace MediaExtractor.Tests
 				{
 					show.Close();
 				}
+			});
+		}
+
+		[Fact]
+		public void FilesOfTheSameNameInThreeOrMoreFoldersAllShow()
+		{
+			OnOwnThread(delegate(MainForm form) {
+				ViewFound(form, "in.gif", "x/in.gif", "y/in.gif", "z/in.gif");
+				Assert.Equal(new string[] {"in.gif", "in.gif", "in.gif", "in.gif"}, Names(Thumbnails(form)));
 			});
 		}
 

@@ -237,7 +237,8 @@ namespace Utilities
 						if(Image_HT.ContainsKey(fileInfo.Name))
 						{
 							Random random = new Random(DateTime.Now.Millisecond);
-							int iRand = random.Next(1000000, 9999999);
+							int iRand;
+							do {iRand = random.Next(1000000, 9999999);} while(Image_HT.ContainsKey(iRand.ToString()+fileInfo.Name));
 							Image_HT.Add(iRand.ToString()+fileInfo.Name, fileInfo.FullName); //fill media list with fullpath-name pairs;
 						}
 						else
