@@ -1616,6 +1616,11 @@ namespace Spider {
 		}
 
 		private void UpdateStatusListThreadStart() {
+			if (InvokeRequired) {
+				if (!IsDisposed)
+					Invoke(new MethodInvoker(UpdateStatusListThreadStart));
+				return;
+			}
 			if (m_pImageManager != null) {
 				m_pImageManager.UpdateStatusList(listViewUrl);
 				FoundCount();

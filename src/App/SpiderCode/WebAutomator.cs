@@ -122,7 +122,7 @@ namespace Spider
 								m_iCount++;
 							}
 							StrUrl = (string)m_LocHT[m_iCount];
-							m_objMainForm.textOutput.Clear();
+							m_objMainForm.ClearOutput();
 							m_objMainForm.SelectProcessedNode(StrUrl);
 						}
 
@@ -132,7 +132,6 @@ namespace Spider
                         m_SpiderHT.CurrentUrl = StrUrl;
                         if(m_bClosing == false) {
 							m_objMainForm.ProgessInit (500, "Downloading...");
-							m_objMainForm.TimeOutTicks.Text = "0";
 							m_xParse = new HtmlParser(this);
 							m_iCount++;
 							HtmlParser.Quit = false;
