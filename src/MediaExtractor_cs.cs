@@ -1712,6 +1712,7 @@ namespace Spider {
 						}
 					}
 					MyForm.Dispose();
+					FoundCount();
 
 					btnGo.Text = "&Start";
 					btnGo.ForeColor = Color.Green;

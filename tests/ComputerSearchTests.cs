@@ -50,13 +50,14 @@ namespace MediaExtractor.Tests
 			TestSupport.WriteFile(sRoot + "/l1/sound.wav", BIG);
 			TestSupport.WriteFile(sRoot + "/l1/l2/c.bmp", BIG);
 			string sAlbum = TestSupport.NewFolder();
-			TestSupport.WriteFile(sAlbum + "/album/z1.jpg", BIG);
-			TestSupport.WriteFile(sAlbum + "/album/z2.jpg", BIG);
+			TestSupport.WriteFile(sAlbum + "/alpha.jpg", BIG);
+			TestSupport.WriteFile(sAlbum + "/inner/song.wav", BIG);
+			TestSupport.WriteFile(sAlbum + "/inner/deep/clip.mpg", BIG);
 			string sZip = Zip(sAlbum, sRoot + "/l1/pics.zip");
 
 			Hashtable counts = null;
 			List<string> nodes = new List<string>();
-			string sWarning = null;
+			string sWarning = null, sTotal = null;
 			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				try
@@ -76,6 +77,7 @@ namespace MediaExtractor.Tests
 						Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
 					}
 					counts = ListedCounts(TestSupport.Get<ListView>(form, "listViewUrl"));
+					sTotal = TestSupport.Get<StatusBarPanel>(form, "pnlFound").Text;
 					foreach (TreeNode tn in TestSupport.Get<TreeView>(form, "treeView1").Nodes)
 						nodes.Add(tn.FullPath);
 				}
@@ -89,10 +91,43 @@ namespace MediaExtractor.Tests
 			Assert.Equal("1/0/0", counts[sRoot]);
 			Assert.Equal("1/0/1", counts[sRoot + "/l1"]);
 			Assert.Equal("1/0/0", counts[sRoot + "/l1/l2"]);
-			// the archive's folder is listed under the archive's own path
-			Assert.Equal("2/0/0", counts[sZip]);
+			// the archive's folders are listed under the archive's own path, counted once all are in
+			Assert.Equal("1/1/1", counts[sZip]);
 			Assert.Equal(4, counts.Count);
+			Assert.Equal("7", sTotal);
 			Assert.Contains(sZip, nodes);
+		}
+
+		[Fact]
+		public void WhenASearchEndsEachRowShowsItsEntrysFinalCounts()
+		{
+			string sEntry = TestSupport.NewFolder();
+			ArrayList rows = new ArrayList();
+			TestSupport.OnOwnThread(delegate {
+				MainForm form = TestSupport.StartMainForm();
+				try
+				{
+					SpiderSettings settings = TestSupport.Get<SpiderSettings>(form, "m_SpSettings");
+					settings.TempOutputPath = TestSupport.NewFolder();
+					ImageManager im = TestSupport.Get<ImageManager>(form, "m_pImageManager");
+					ListView list = TestSupport.Get<ListView>(form, "listViewUrl");
+					// the row made as the entry came in, before its media (an archive's later folders, a page's files)
+					im.updateUrlStatus(sEntry);
+					im.UpdateStatusList(list);
+					rows.Add(ListedCounts(list)[sEntry]);
+					string sDir = settings.TempOutputPath + "/" + im.GetDirforUrl(sEntry);
+					TestSupport.WriteFile(sDir + "/a.jpg", BIG);
+					TestSupport.WriteFile(sDir + "/deep/b.wav", BIG);
+					using (Frm_Finishing finishing = new Frm_Finishing(im, list))
+						finishing.ShowDialog();
+					rows.Add(ListedCounts(list)[sEntry]);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+			Assert.Equal(new object[] {"0/0/0", "1/0/1"}, rows.ToArray());
 		}
 
 		// Each folder that BuildMediaList reports, as LocalAutomator hears of it.

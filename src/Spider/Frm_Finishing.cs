@@ -105,12 +105,14 @@ namespace Spider
 			timerStart.Start();
 		}
 
-		// UpdateStatusList brings one missing entry a call
+		// UpdateStatusList brings one missing entry a call; every row comes again, as a row made while its
+		// entry still filled (an archive's later folders, a page's media) keeps the counts of that moment
 		private void timerStart_Tick(object sender, System.EventArgs e)
 		{
 			timerStart.Stop();
 			int iCount = m_pImageManager.GetStatusListCount();
 			progressFinishing.Maximum = iCount + 1;
+			m_listView.Items.Clear();
 			for(int i = 0; i < iCount; i++)
 			{
 				m_pImageManager.UpdateStatusList(m_listView);
