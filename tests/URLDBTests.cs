@@ -19,7 +19,6 @@ namespace MediaExtractor.Tests
 		string m_sIELog = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "IExplore.log");
 		byte[] m_OldDB;
 		byte[] m_OldKW;
-		bool m_bOldTableCreated = TestSupport.Get<bool>(typeof(URLDB), "bTableCreated");
 
 		const string A = "http://127.0.0.1:8071/a.html";
 		const string B = "http://127.0.0.1:8072/b.html";
@@ -31,14 +30,12 @@ namespace MediaExtractor.Tests
 			m_OldKW = File.Exists(m_sKWFile) ? File.ReadAllBytes(m_sKWFile) : null;
 			// a new database, as at the program's first start
 			File.Delete(m_sDBFile);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", false);
 		}
 
 		public void Dispose()
 		{
 			Restore(m_sDBFile, m_OldDB);
 			Restore(m_sKWFile, m_OldKW);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", m_bOldTableCreated);
 		}
 
 		static void Restore(string sFile, byte[] content)
@@ -179,6 +176,10 @@ namespace MediaExtractor.Tests
 				try
 				{
 					Assert.Equal(new object[] {"Url Database either corrupted or not available! Creating a new one."}, messages.ToArray());
+					// to Computer Search and back while the database is empty: it keeps its table
+					TestSupport.Call(form, "Local_Search");
+					using (new Dialogs())
+						TestSupport.Call(form, "Web_Search");
 					DnDDataGrid grid = TestSupport.Get<DnDDataGrid>(form, "GridURL");
 					Assert.Equal("", grid.SelectedUrl);
 
@@ -229,7 +230,6 @@ namespace MediaExtractor.Tests
 				}
 			});
 
-			TestSupport.Set(typeof(URLDB), "bTableCreated", false);	// the program started again
 			TestSupport.OnOwnThread(delegate() {
 				ArrayList messages = new ArrayList();
 				MainForm form = StartWebSearch(messages);

@@ -132,9 +132,7 @@ namespace MediaExtractor.Tests
 		{
 			string sDBFile = Path.Combine(Application.StartupPath, "URLDB.xml");
 			byte[] oldDB = File.Exists(sDBFile) ? File.ReadAllBytes(sDBFile) : null;
-			bool bOldTableCreated = TestSupport.Get<bool>(typeof(URLDB), "bTableCreated");
 			File.Delete(sDBFile);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", false);
 			try
 			{
 				TestSupport.OnOwnThread(delegate {
@@ -163,7 +161,6 @@ namespace MediaExtractor.Tests
 					File.Delete(sDBFile);
 				else
 					File.WriteAllBytes(sDBFile, oldDB);
-				TestSupport.Set(typeof(URLDB), "bTableCreated", bOldTableCreated);
 			}
 		}
 

@@ -31,7 +31,6 @@ namespace MediaExtractor.Tests
 		Hashtable m_OldReg = new Hashtable();
 		string m_sDBFile = Path.Combine(Application.StartupPath, "URLDB.xml");
 		byte[] m_OldDB;
-		bool m_bOldTableCreated = TestSupport.Get<bool>(typeof(URLDB), "bTableCreated");
 		MainForm m_Form;
 
 		public WebUpdateTests()
@@ -74,7 +73,6 @@ namespace MediaExtractor.Tests
 				File.Delete(m_sDBFile);
 			else
 				File.WriteAllBytes(m_sDBFile, m_OldDB);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", m_bOldTableCreated);
 		}
 
 		/// <summary>Runs a test on a thread of its own, then closes its main window there.</summary>
@@ -121,7 +119,6 @@ namespace MediaExtractor.Tests
 			WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", m_iPort);
 			Settings.RegUserKey = new WebService().SetUserRegistration("Ada", "Lovelace", "ada@example.org", "All Media Extractor", "1.0");
 			File.Delete(m_sDBFile);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", false);	// as at a new start of the program
 			using (Dialogs d = new Dialogs())
 				TestSupport.Call(m_Form, "Function_Web_Search");
 		}
@@ -210,7 +207,6 @@ namespace MediaExtractor.Tests
 				// a new database: the program started again without URLDB.xml
 				DB.Close();
 				File.Delete(m_sDBFile);
-				TestSupport.Set(typeof(URLDB), "bTableCreated", false);
 				using (Dialogs d = new Dialogs())
 					DB.OpenDB();
 				DB.Refresh();

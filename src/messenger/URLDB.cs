@@ -175,6 +175,7 @@ namespace Spider
 		{
 			m_bOpen = true;
 			m_DsURL = new DataSet("XMLURLDB");
+			bTableCreated = false;
 			try
 			{
 				// Restore File 
