@@ -2381,7 +2381,7 @@ namespace Spider {
 				Frm_Wait.m_SaveMedia = new fSaveMedia(SaveMedia);
 				MyForm2.SaveMedia(MyForm.ResultMedia, MyForm.SaveMediaChecked, MyForm.SaveFolder, MyForm.Folder);
 
-				if (MyForm2.ShowDialog(this) == DialogResult.OK) {
+				if (MyForm.NoMediaSave || MyForm2.ShowDialog(this) == DialogResult.OK) {
 					if (m_AutoType == AutomatorType.WebAutomator) {
 						AddDBFromFound(MyForm.ResultDB);
 					}

@@ -127,11 +127,11 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
-		public void SaveAfterAComputerSearchCopiesAllOrTheCheckedEntriesIntoFoldersOfTheirOwn()
+		public void SaveAfterAComputerSearchCopiesAllOrTheCheckedEntriesIntoFoldersOfTheirOwnOrNoMedia()
 		{
-			string sRoot = Pictures(), sDest = TestSupport.NewFolder(), sChecked = TestSupport.NewFolder();
+			string sRoot = Pictures(), sDest = TestSupport.NewFolder(), sChecked = TestSupport.NewFolder(), sNone = TestSupport.NewFolder();
 			string sA = null, sB = null, sError = "";
-			List<string> shown = new List<string>();
+			List<string> shown = new List<string>(), shownNone = new List<string>();
 			OnOwnThread(delegate(MainForm form) {
 				ListView list = Search(form, sRoot);
 				sA = Dir(form, sRoot + "/alpha");
@@ -140,11 +140,14 @@ namespace MediaExtractor.Tests
 				foreach (ListViewItem item in list.Items)
 					item.Checked = item.Text == sRoot + "/beta";
 				Answer(form, "Save", null, sChecked, "radFolder", "radManyDir", "radMediaChecked");
+				Answer(form, "Save", shownNone, sNone, "radFolder", "radManyDir", "radNoMediaSave");
 			});
 			Assert.Null(sError);
 			Assert.Contains("Frm_Wait", shown);
 			Assert.Equal(Series(sA, sB), Files(sDest));
 			Assert.Equal(sB + "/a1.jpg:30001 " + sB + "/b1.jpg:30000", Files(sChecked));
+			Assert.DoesNotContain("Frm_Wait", shownNone);
+			Assert.Empty(Directory.GetFileSystemEntries(sNone));
 		}
 
 		[Fact]
@@ -237,15 +240,13 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
-		public void AfterAWebSearchOnlyTheUrlsWithMediaGoIntoTheDatabaseUnlessAllAreAsked()
+		public void AfterAWebSearchOnlyTheUrlsWithMediaGoIntoTheDatabaseUnlessAllAreAskedWithOrWithoutTheMedia()
 		{
 			string sDB = Path.Combine(Application.StartupPath, "URLDB.xml");
 			byte[] old = File.Exists(sDB) ? File.ReadAllBytes(sDB) : null;
-			bool bOldTableCreated = TestSupport.Get<bool>(typeof(URLDB), "bTableCreated");
 			File.Delete(sDB);
-			TestSupport.Set(typeof(URLDB), "bTableCreated", false);
 			const string WITH = "http://127.0.0.1:8716/index.html", WITHOUT = "http://localhost:8716/other.html";
-			ArrayList urls = new ArrayList();
+			ArrayList urls = new ArrayList(), copied = new ArrayList();
 			try
 			{
 				OnOwnThread(delegate(MainForm form) {
@@ -263,9 +264,12 @@ namespace MediaExtractor.Tests
 					im.UpdateStatusList(list);
 					im.UpdateStatusList(list);
 					Assert.Equal(2, list.Items.Count);
-					foreach (string sRadio in new string[] {"radMediaDB", "radAllDB"})
+					// the media copied with the first, none with the second
+					foreach (string[] asRadios in new string[][] {new string[] {"radMediaDB", "radCopyAll"}, new string[] {"radAllDB", "radNoMediaSave"}})
 					{
-						Answer(form, "Save", null, TestSupport.NewFolder(), "radFolder", "radCopyAll", sRadio);
+						string sDest = TestSupport.NewFolder();
+						Answer(form, "Save", null, sDest, "radFolder", asRadios[0], asRadios[1]);
+						copied.Add(Directory.GetFiles(sDest, "*", SearchOption.AllDirectories).Length);
 						DataSet ds = new DataSet();
 						ds.ReadXml(sDB);
 						string sUrls = "";
@@ -281,9 +285,9 @@ namespace MediaExtractor.Tests
 					File.Delete(sDB);
 				else
 					File.WriteAllBytes(sDB, old);
-				TestSupport.Set(typeof(URLDB), "bTableCreated", bOldTableCreated);
 			}
 			Assert.Equal(new string[] {WITH, WITH + " " + WITHOUT}, urls.ToArray());
+			Assert.Equal(new object[] {1, 0}, copied.ToArray());
 		}
 	}
 }

@@ -511,6 +511,14 @@ namespace  Spider
             }
         }
 
+        public bool NoMediaSave
+        {
+            get 
+            {
+                return this.radNoMediaSave.Checked;
+            }
+        }
+
         public SaveDBType  ResultDB
         {
             get 
