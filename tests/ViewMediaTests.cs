@@ -171,7 +171,8 @@ namespace MediaExtractor.Tests
 				Assert.True(picbox.Visible);
 				Assert.False(player.Visible);
 				Assert.Equal(wide.Tag, picbox.Tag);
-				Assert.Equal("stop " + sClip, PlayerRequests()[PlayerRequests().Length - 1]);
+				string[] asAsked = PlayerRequests();
+				Assert.Equal("stop " + sClip, asAsked[asAsked.Length - 1]);
 
 				// View all returns to the thumbnails
 				PressPictureTool(form, 4);
