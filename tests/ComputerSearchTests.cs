@@ -115,19 +115,22 @@ namespace MediaExtractor.Tests
 					im.updateUrlStatus(sEntry);
 					im.UpdateStatusList(list);
 					rows.Add(ListedCounts(list)[sEntry]);
+					list.Items[0].Checked = true;
 					string sDir = settings.TempOutputPath + "/" + im.GetDirforUrl(sEntry);
 					TestSupport.WriteFile(sDir + "/a.jpg", BIG);
 					TestSupport.WriteFile(sDir + "/deep/b.wav", BIG);
 					using (Frm_Finishing finishing = new Frm_Finishing(im, list))
 						finishing.ShowDialog();
 					rows.Add(ListedCounts(list)[sEntry]);
+					rows.Add(list.Items[0].Checked);
 				}
 				finally
 				{
 					form.Close();
 				}
 			});
-			Assert.Equal(new object[] {"0/0/0", "1/0/1"}, rows.ToArray());
+			// and the row checked meanwhile is still checked
+			Assert.Equal(new object[] {"0/0/0", "1/0/1", true}, rows.ToArray());
 		}
 
 		// Each folder that BuildMediaList reports, as LocalAutomator hears of it.

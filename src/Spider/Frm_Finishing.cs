@@ -106,12 +106,16 @@ namespace Spider
 		}
 
 		// UpdateStatusList brings one missing entry a call; every row comes again, as a row made while its
-		// entry still filled (an archive's later folders, a page's media) keeps the counts of that moment
+		// entry still filled (an archive's later folders, a page's media) keeps the counts of that moment;
+		// the rows checked meanwhile stay checked
 		private void timerStart_Tick(object sender, System.EventArgs e)
 		{
 			timerStart.Stop();
 			int iCount = m_pImageManager.GetStatusListCount();
 			progressFinishing.Maximum = iCount + 1;
+			System.Collections.ArrayList aChecked = new System.Collections.ArrayList();
+			foreach(ListViewItem item in m_listView.CheckedItems)
+				aChecked.Add(item.Text);
 			m_listView.Items.Clear();
 			for(int i = 0; i < iCount; i++)
 			{
@@ -119,6 +123,8 @@ namespace Spider
 				progressFinishing.PerformStep();
 				Application.DoEvents();
 			}
+			foreach(ListViewItem item in m_listView.Items)
+				item.Checked = aChecked.Contains(item.Text);
 			DialogResult = DialogResult.OK;
 		}
 	}
