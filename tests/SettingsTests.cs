@@ -133,6 +133,8 @@ namespace MediaExtractor.Tests
 				// what the search asks of each file found
 				Assert.True(SpiderSettings.ExtensionExist(SpiderSettings.GetExtension("scan.PNG")));
 				Assert.False(SpiderSettings.ExtensionExist(SpiderSettings.GetExtension("logo.gif")));
+				Assert.Equal(MediaType.Other, SpiderSettings.GetTypeOfMedia("README"));
+				Assert.False(restarted.HtmlExtensionExist("README"));
 			}
 		}
 
@@ -141,11 +143,15 @@ namespace MediaExtractor.Tests
 		{
 			string sError = null;
 			bool bOpenAfterOK = false;
-			int iCountBefore = -1, iCountAfter = -1, iTry = 0;
+			int iCountBefore = -1, iCountAfter = -1, iTry = 0, iTotUrl = -1, iMaxUrl = -1;
 			Dialogs d = null;
 			Form frmAdd = null;
 			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
+				// limits saved under the sliders' least (as by hand, or by an older version): the least is shown
+				SpiderSettings settings = TestSupport.Get<SpiderSettings>(form, "m_SpSettings");
+				settings.MaxNumUrltoProcess = 5;
+				settings.MaxItemProcessedPerSite = 5;
 				using (d = new Dialogs(delegate(Form dlg) {
 					if (dlg is Frm_AddMedia)
 					{
@@ -169,6 +175,8 @@ namespace MediaExtractor.Tests
 					CheckedListBox list = TestSupport.Get<CheckedListBox>(dlg, "checkedListBox1");
 					if (iCountBefore < 0)
 					{
+						iTotUrl = TestSupport.Get<TrackBar>(dlg, "tkBTotUrl").Value;
+						iMaxUrl = TestSupport.Get<TrackBar>(dlg, "tkBMaxUrl").Value;
 						iCountBefore = list.Items.Count;
 						TextBox txtOutputPath = TestSupport.Get<TextBox>(dlg, "txtOutputPath");
 						txtOutputPath.Text = Path.Combine(TestSupport.NewFolder(), "missing");
@@ -194,6 +202,8 @@ namespace MediaExtractor.Tests
 			Assert.Contains("Enter the extension", (string)d.Messages[0]);
 			Assert.Contains(".jpg is already in the Media list", (string)d.Messages[1]);
 			Assert.Equal(iCountBefore, iCountAfter);
+			Assert.Equal(10, iTotUrl);
+			Assert.Equal(10, iMaxUrl);
 		}
 
 		static void WritePicture(string sPath, int iSide)

@@ -40,6 +40,10 @@ namespace MediaExtractor.Tests
 			Assert.NotNull(splash);
 			Assert.Equal("All Media Extractor - Trial Version (" + APPCONSTANTS.iTrialDayLeft + " day(s) remaining)", sTitle);
 			Assert.InRange(APPCONSTANTS.iTrialDayLeft, 1, 30);
+			// Explorer's command for a folder and a zip: the program and the clicked path quoted, as either may hold spaces
+			foreach (string sType in new string[] {"Folder", ".zip"})
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(sType + "\\Shell\\All Media Extractor\\command"))
+					Assert.Equal("\"" + Application.ExecutablePath + "\" Local \"%1\"", key.GetValue(null));
 		}
 
 		[Fact]

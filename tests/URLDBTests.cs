@@ -327,11 +327,14 @@ namespace MediaExtractor.Tests
 			// its own row first, even without credentials; spaces after the url don't count
 			Assert.Equal("alice:s3cret", Credentials(db, "http://127.0.0.1:8072/b.html  "));
 			Assert.Equal(":", Credentials(db, "http://127.0.0.1:8072/open.html"));
-			// else the first site whose host is in the url
+			// else the first site on the url's host
 			Assert.Equal("alice:s3cret", Credentials(db, "http://127.0.0.1:8072/img/photo.jpg"));
 			Assert.Equal("bob:", Credentials(db, "http://shop.example.net/cart?id=2"));
 			Assert.Equal(":", Credentials(db, "http://example.org/page.html"));
 			Assert.Equal(":", Credentials(db, "http://example.com/"));
+			// a host that only holds a site's host name, or a url that names it elsewhere, is another site
+			Assert.Equal(":", Credentials(db, "http://shop.example.net.other.test/"));
+			Assert.Equal(":", Credentials(db, "http://other.test/?from=shop.example.net"));
 		}
 	}
 }

@@ -802,14 +802,13 @@ namespace Spider
                         return str;
 					}
 			    }
-                // If not found Get the host name and compare with the current url
+                // If not found Get the host name and compare with the current url's
 			    foreach(DataRow dr in urlTable.Rows)
 			    {
 				    try
 				    {
 					    Uri uri = new Uri(dr["URL"].ToString());
-					    int iFind = strURL.LastIndexOf(uri.Host.ToString());
-					    if(iFind >= 0)
+					    if(String.Compare(new Uri(strURL).Host, uri.Host, true) == 0)
 					    {
 						    if(!dr[STR_USRNAME].Equals("None")&& !dr[STR_USRNAME].ToString().Equals(""))
 							    str.sUsrName = dr[STR_USRNAME].ToString();

@@ -49,7 +49,7 @@ namespace Spider
 			}
 			catch(Exception ex)
 			{
-				Console.WriteLine("\t{0}:\t{1}", ex.Message, ex.Source);
+				m_objMainForm.SetLastURL("Error: " + ex.Message);
 			}
 			m_objMainForm.timerUrl.Stop();
 			if(m_bClosing == false)

@@ -126,6 +126,7 @@ namespace Spider
 							m_objMainForm.SelectProcessedNode(StrUrl);
 						}
 
+						m_iCount++;
 						Uri myUri = new Uri(StrUrl);
 
                         m_SpiderHT.ClearHT();
@@ -133,7 +134,6 @@ namespace Spider
                         if(m_bClosing == false) {
 							m_objMainForm.ProgessInit (500, "Downloading...");
 							m_xParse = new HtmlParser(this);
-							m_iCount++;
 							HtmlParser.Quit = false;
 							m_xParse.Load();
 							m_xParse.Dispose();
@@ -150,12 +150,6 @@ namespace Spider
                     catch (Exception ex)
                     {
 						Console.WriteLine("\t{0}:\t{1}", ex.Message,ex.Source);
-						if (m_LocHT.Count >= m_iCount && m_iCount <= m_SpSettings.MaxItemProcessedPerSite) {
-							m_iCount++;
-							if (m_bClosing == false) {
-								Process();
-							}
-                        }
                     }
 				}
 			}
@@ -199,7 +193,8 @@ namespace Spider
 
 						//if the url/Value is already on the Hashtable don't add it.
 						if(m_LocHT.ContainsValue (mEnum.Value) == false && m_LocHT.Count < m_SpSettings.MaxNumUrltoProcess){
-							m_LocHT.Add(iCount, mEnum.Value);
+							lock (m_LocHT.SyncRoot)
+								m_LocHT.Add(iCount, mEnum.Value);
 							m_objMainForm.AddUrlToTreeView (iCount, (string)mEnum.Value, sURL);
 						}
 					}
@@ -252,13 +247,16 @@ namespace Spider
 				}
 				m_bAdding = true;
 
-				IDictionaryEnumerator mEnum = m_LocHT.GetEnumerator();
-				while( mEnum.MoveNext() && ((string)mEnum.Value).Equals(strSelUrl) == false);
-				if (((string)mEnum.Value).Equals(strSelUrl) == true)
+				lock (m_LocHT.SyncRoot)
 				{
-					m_LocHT.Remove(mEnum.Key);
-					m_bAdding = false;
-					return true;					
+					IDictionaryEnumerator mEnum = m_LocHT.GetEnumerator();
+					while( mEnum.MoveNext() && ((string)mEnum.Value).Equals(strSelUrl) == false);
+					if (((string)mEnum.Value).Equals(strSelUrl) == true)
+					{
+						m_LocHT.Remove(mEnum.Key);
+						m_bAdding = false;
+						return true;					
+					}
 				}
 				m_bAdding = false;
 				return false;

@@ -337,6 +337,9 @@ namespace Spider
 			SetGetRegValue(rkey1,bSave,STR_REGAUTOSTART,ref m_AutoSave);
 			SetGetRegValue(rkey1,bSave,STR_REGWAITTIMEOUT,ref m_WaitTimeOut);
 			SetGetRegValue(rkey1,bSave,STR_REGTRANSFER,ref m_iDownLoads);
+			rkey1.Close();
+			rkey2.Close();
+			rkey3.Close();
 		}
 
 		private void SetGetMediaFormat(RegistryKey skey,bool bSave)
@@ -406,6 +409,9 @@ namespace Spider
 				rkey1=rkey2.CreateSubKey(STR_MEDIAKEY);
 
 			SetGetMediaFormat(rkey1,bSave);
+			rkey1.Close();
+			rkey2.Close();
+			rkey3.Close();
 		}
 
 		private void AddMediaKey(RegistryKey skey)
@@ -570,6 +576,8 @@ namespace Spider
 			ht.Add("vbs",7);
 			ht.Add("vb",8);
 			string currentExt=GetExtension(strFile);
+			if(currentExt==null)
+				return false;
 
 			switch(ht[currentExt.ToLower()])
 			{
@@ -689,6 +697,8 @@ namespace Spider
 		static public MediaType GetTypeOfMedia(string strFile)
 		{
 			string strExt= GetExtension(strFile);	
+			if(strExt==null)
+				return MediaType.Other;
 			strExt=strExt.ToLower();
 			if(m_FotmatHT.ContainsKey(strExt))
 			{
@@ -810,7 +820,7 @@ namespace Spider
 			else
 				rkey2=rkey1.OpenSubKey("command",true);
 
-			rkey2.SetValue(null,sCurPath+" %1");
+			rkey2.SetValue(null,sCurPath+" \"%1\"");
 		}
 
 		public static void SetIERegCommand(string sCurPath)
@@ -893,8 +903,8 @@ namespace Spider
 
 		public static void CreateMediaExtratorRegCommands(string sPath,string sAppName)
 		{
-			CreateExplorerCommand(sPath+" Local","Folder","All Media Extractor");
-			CreateExplorerCommand(sPath+" Local",".zip","All Media Extractor");
+			CreateExplorerCommand("\""+sPath+"\" Local","Folder","All Media Extractor");
+			CreateExplorerCommand("\""+sPath+"\" Local",".zip","All Media Extractor");
 			SetIERegCommand(sPath);
 		}
 		

@@ -561,6 +561,10 @@ namespace Spider
 			{
 				m_SpSettings.MaxNumUrltoProcess=tkBTotUrl.Maximum;
 			}
+			if (m_SpSettings.MaxNumUrltoProcess<tkBTotUrl.Minimum)
+			{
+				m_SpSettings.MaxNumUrltoProcess=tkBTotUrl.Minimum;
+			}
 			tkBTotUrl.Value=m_SpSettings.MaxNumUrltoProcess;
 			txtMaxNumUrltoProcess.Text=m_SpSettings.MaxNumUrltoProcess.ToString();
 			txtMaxUrlTime.Text=Convert.ToString(m_SpSettings.MaxUrlTime/1000,10);
@@ -570,6 +574,10 @@ namespace Spider
 			if (m_SpSettings.MaxItemProcessedPerSite>tkBMaxUrl.Maximum)
 			{
 				m_SpSettings.MaxItemProcessedPerSite=tkBMaxUrl.Maximum;
+			}
+			if (m_SpSettings.MaxItemProcessedPerSite<tkBMaxUrl.Minimum)
+			{
+				m_SpSettings.MaxItemProcessedPerSite=tkBMaxUrl.Minimum;
 			}
 			tkBMaxUrl.Value=m_SpSettings.MaxItemProcessedPerSite;
 			txtMaxItemProcessedPerSite.Text=m_SpSettings.MaxItemProcessedPerSite.ToString();
