@@ -64,6 +64,7 @@ namespace Spider
 			strfmt.Alignment = StringAlignment.Center;
 			using (Brush brush = new SolidBrush(ForeColor))
 				grfx.DrawString((m_bPlaying ? "Playing: " : "Stopped: ") + System.IO.Path.GetFileName(m_sFileName), Font, brush, new RectangleF(0, iTop, ClientSize.Width, ClientSize.Height - iTop), strfmt);
+			strfmt.Dispose();
 		}
 		protected override void Dispose(bool disposing)
 		{

@@ -376,7 +376,7 @@ namespace Spider
 							String strSourceDir = Path.GetDirectoryName(path);
 							String strParentDir = Directory.GetParent(strSourceDir).ToString();
 							strSourceDir = strSourceDir.Substring(strParentDir.Length + 1 , strSourceDir.Length - strParentDir.Length - 1);
-							if (!Directory.Exists(targetDirectory + "\\" + strSourceDir + fiSource.Name))
+							if (!File.Exists(targetDirectory + "\\" + strSourceDir + fiSource.Name))
 								fiSource.CopyTo(targetDirectory + "\\" + strSourceDir + fiSource.Name, true); 
 						}
 					}
@@ -456,7 +456,6 @@ namespace Spider
 						if (!bFound)
 						{
 							iValidFiles = ValidateFiles(strUrl);
-							chkLBStatus.BeginUpdate();
 							ListViewItem item = new ListViewItem(strUrl, 0);
 							item.SubItems.Add(FindMediaTypeCount(strUrl, MediaType.Picture).ToString());
 							item.SubItems.Add(FindMediaTypeCount(strUrl, MediaType.Video).ToString());
@@ -464,6 +463,7 @@ namespace Spider
 							String[] strKeyWords = FindKeyWords(strUrl);
 							for (int iKey = 0; iKey < 3; iKey++)
 								item.SubItems.Add(strKeyWords[iKey]);
+							chkLBStatus.BeginUpdate();
 							chkLBStatus.Items.Add(item);
 							chkLBStatus.EndUpdate();
 							return iValidFiles;
@@ -735,7 +735,7 @@ namespace Spider
 					{
 						Int32 iRand;
 						Random randNum = new Random(DateTime.Now.Millisecond);
-						iRand  = randNum.Next(1000000,9999999);
+						do {iRand  = randNum.Next(1000000,9999999);}while (Image_HT.ContainsKey(iRand.ToString() + fiSource.Name));
 						Image_HT.Add(iRand.ToString() + fiSource.Name, fiSource.FullName);
 					}
 					else

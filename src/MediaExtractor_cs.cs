@@ -1928,7 +1928,7 @@ namespace Spider {
 			return depth;
 		}
 		private void TreeViewMenu_Popup(object sender, EventArgs e) {
-			if (m_Auto != null) {
+			if (m_Auto != null && treeView1.SelectedNode != null) {
 				TreeNode tn = treeView1.SelectedNode;
 				string str = tn.Text;
 				if (str.Equals(m_Auto.StrUrl) || (m_pImageManager.IsInStatusList(str) && !m_pImageManager.HasBeenProcessed(str))) {
@@ -1945,7 +1945,7 @@ namespace Spider {
 			}
 		}
 		private void mnuStop_Click(object sender, EventArgs e) {
-			if (m_Auto != null && treeView1.SelectedNode.Text.Equals(m_Auto.StrUrl)) {
+			if (m_Auto != null && treeView1.SelectedNode != null && treeView1.SelectedNode.Text.Equals(m_Auto.StrUrl)) {
 				if (DialogResult.Yes == MessageBox.Show("Do you want to stop search of: "+m_Auto.StrUrl+" search?","Stop URL search", MessageBoxButtons.YesNo, MessageBoxIcon.Stop)) {
 					m_pImageManager.setUrlStatus(m_Auto.StrUrl);
 					HtmlParser.Quit = true;
@@ -1955,6 +1955,8 @@ namespace Spider {
 
 		private void mnuRemove_Click(object sender, EventArgs e) {
 			TreeNode tn = treeView1.SelectedNode;
+			if (tn == null)
+				return;
 			string strUrl = tn.Text;
 			int iCount;
 			if (m_Auto != null) {
@@ -1974,6 +1976,8 @@ namespace Spider {
 		}
 		private void mnuInfo_Click(object sender, EventArgs e) {
 			TreeNode tn = treeView1.SelectedNode;
+			if (tn == null)
+				return;
 			string strUrl = tn.Text;
 			System.Diagnostics.Process process = new System.Diagnostics.Process();
 			System.Diagnostics.Process.Start("IExplore.exe", strUrl);
@@ -2009,8 +2013,8 @@ namespace Spider {
 			this.panel1.Left = this.splitter4.Left + this.splitter4.Width;
 			this.panel1.Width = base.Width - (this.splitter4.Left + this.splitter4.Width) - 6;
 			
-			this.pnlImageContainer.Height = (this.panel1.Height - (this.panel1.Top + this.lblImagePanel.Height)) - this.pnlImageButtons.Height;
-			this.pnlImageContainer.Top = this.panel1.Top - this.lblImagePanel.Height;
+			this.pnlImageContainer.Height = (this.panel1.Height - (this.lblImagePanel.Top + this.lblImagePanel.Height)) - this.pnlImageButtons.Height;
+			this.pnlImageContainer.Top = this.lblImagePanel.Top + this.lblImagePanel.Height;
 		}
 
 		private void MainForm_Paint(object sender, PaintEventArgs e) {

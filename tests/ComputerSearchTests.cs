@@ -57,7 +57,8 @@ namespace MediaExtractor.Tests
 
 			Hashtable counts = null;
 			List<string> nodes = new List<string>();
-			string sWarning = null, sTotal = null;
+			string sWarning = null, sTotal = null, sConfigured = null;
+			bool bZipChosen = false;
 			TestSupport.OnOwnThread(delegate {
 				MainForm form = TestSupport.StartMainForm();
 				try
@@ -69,7 +70,20 @@ namespace MediaExtractor.Tests
 						btnGo.PerformClick();
 						TestSupport.Pump(() => d.Messages.Count > 0, 5000);
 						sWarning = d.LastMessage;
-
+					}
+					// the search configuration ("...") takes an archive in the Address as the zip to search
+					using (new Dialogs(delegate(Form dlg) {
+						bZipChosen = TestSupport.Get<RadioButton>(dlg, "radZip").Checked;
+						TestSupport.Call(dlg, "btn_Cancel_Click", null, EventArgs.Empty);
+						return true;
+					}))
+					{
+						form.textUrl.Text = sZip;
+						TestSupport.Call(form, "btn_ImagePath_Click", null, EventArgs.Empty);
+						sConfigured = form.textUrl.Text;
+					}
+					using (new Dialogs())
+					{
 						form.textUrl.Text = sRoot;
 						btnGo.PerformClick();
 						Assert.Equal("&Stop", btnGo.Text);
@@ -87,6 +101,8 @@ namespace MediaExtractor.Tests
 				}
 			});
 			Assert.Equal("Enter a File or Folder in the Address field!", sWarning);
+			Assert.True(bZipChosen);
+			Assert.Equal(sZip, sConfigured);
 			// pictures/video/audio: tiny.jpg is under the minimum size, notes.txt no media
 			Assert.Equal("1/0/0", counts[sRoot]);
 			Assert.Equal("1/0/1", counts[sRoot + "/l1"]);
@@ -225,6 +241,19 @@ namespace MediaExtractor.Tests
 
 			// an archive searched by itself
 			Assert.Equal(new string[] {sTopZip}, Search(sTopZip, 3).ToArray());
+			// with folders that an earlier run left where archives are extracted, one for each name it may draw first
+			string sExtracted = Path.Combine(Path.GetTempPath(), Utils.TEMPDIR);
+			for (int iSeed = 0; iSeed < 1000; iSeed++)
+				TestSupport.WriteFile(sExtracted + "/" + new Random(iSeed).Next(1000000, 9999999) + "/left.jpg", BIG);
+			try
+			{
+				Utils.IsFolder = false;
+				Assert.Equal(2, Utils.BuildMediaList(sTopZip).Length);
+			}
+			finally
+			{
+				Directory.Delete(sExtracted, true);
+			}
 
 			Utils.m_bZip = false;
 			try
@@ -236,6 +265,36 @@ namespace MediaExtractor.Tests
 			{
 				Utils.m_bZip = true;
 			}
+		}
+
+		[Fact]
+		public void ASearchThatCannotReadAFolderEndsAndTellsWhyInTheOutput()
+		{
+			string sRoot = TestSupport.NewFolder();
+			TestSupport.WriteFile(sRoot + "/a.jpg", BIG);
+			// a folder's name holding a backslash: MONO_IOMAP reads it as a path to a folder that is not there
+			System.Diagnostics.Process.Start("mkdir", "\"" + sRoot + "/x\\y\"").WaitForExit();
+			string sOutput = null;
+			TestSupport.OnOwnThread(delegate {
+				MainForm form = TestSupport.StartMainForm();
+				try
+				{
+					TestSupport.Get<SpiderSettings>(form, "m_SpSettings").TempOutputPath = TestSupport.NewFolder();
+					Button btnGo = TestSupport.Get<Button>(form, "btnGo");
+					form.textUrl.Text = sRoot;
+					using (new Dialogs())
+					{
+						btnGo.PerformClick();
+						Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
+					}
+					sOutput = TestSupport.Get<TextBox>(form, "textOutput").Text;
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+			Assert.StartsWith("Error: Could not find a part of the path", sOutput);
 		}
 
 		[Fact]

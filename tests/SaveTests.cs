@@ -212,8 +212,9 @@ namespace MediaExtractor.Tests
 				errors.Add(Answer(form, "Save", shown, sOut + "/missing", "radFolder", "radCopyAll"));
 				errors.Add(Answer(form, "Save", shown, sOut + "/missing/media.zip", "radZip", "radCopyAll"));
 				errors.Add(Answer(form, "Save", shown, sOut + "/media.rar", "radZip", "radCopyAll"));
+				errors.Add(Answer(form, "Save", shown, "", "radZip", "radCopyAll"));
 			});
-			Assert.Equal(new string[] {"Invalid path.", "Invalid path.", "Invalid File Name."}, errors.ToArray());
+			Assert.Equal(new string[] {"Invalid path.", "Invalid path.", "Invalid File Name.", "Invalid path."}, errors.ToArray());
 			Assert.DoesNotContain("Frm_Wait", shown);
 			Assert.Empty(Directory.GetFileSystemEntries(sOut));
 		}

@@ -304,6 +304,41 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
+		public void AnAddressThatIsNoUrlEndsTheSearchOnceAndTheTreesMenuAsksForASelectedSite()
+		{
+			InWebSearch(delegate(MainForm form, Site site, ArrayList messages) {
+				MenuItem mnuSearch = TestSupport.Get<MenuItem>(form, "mnu_Search");
+				TreeView tree = TestSupport.Get<TreeView>(form, "treeView1");
+				using (Dialogs d = new Dialogs())
+				{
+					form.textUrl.Text = "http://no such host/";
+					TestSupport.Call(form, "StopStart");
+					Assert.True(TestSupport.Pump(() => mnuSearch.Text == "&Start Search", 60000), "the search did not end");
+					// and it does not start again by itself: each start puts the Address in the tree
+					TestSupport.Pump(() => false, 2000);
+					Assert.Equal(1, tree.Nodes.Count);
+					Assert.Equal("&Start Search", mnuSearch.Text);
+					Assert.Empty(d.Messages);
+				}
+
+				// a database row sent to the tree ("<<"), then its menu with no site selected: Remove takes nothing
+				URLDB db = TestSupport.Get<URLDB>(form, "m_URLDB");
+				UrlDataRow row = new UrlDataRow();
+				row.sURL = site.Url("127.0.0.1", "/page2.html");
+				row.sKW1 = row.sKW2 = row.sKW3 = "";
+				db.AddDB(row);
+				db.Refresh();
+				TestSupport.Get<DnDDataGrid>(form, "GridURL").Select(0);
+				TestSupport.Call(form, "AddToTree");
+				tree.SelectedNode = null;
+				TestSupport.Call(form, "TreeViewMenu_Popup", null, EventArgs.Empty);
+				TestSupport.Call(form, "mnuRemove_Click", null, EventArgs.Empty);
+				Assert.Equal(1, tree.Nodes.Count);
+				Assert.Equal(row.sURL, tree.Nodes[0].Text);
+			});
+		}
+
+		[Fact]
 		public void OnlyActiveTypesAreFetchedAndOnlyThoseOverTheMinimumSizeCounted()
 		{
 			InWebSearch(delegate(MainForm form, Site site, ArrayList messages) {

@@ -116,7 +116,7 @@ namespace OfficeUtils
                 case STRPPT:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("Word.Application") >= 11)
+                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -128,7 +128,7 @@ namespace OfficeUtils
                 case STRPPS:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("Word.Application") >= 11)
+                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -140,7 +140,7 @@ namespace OfficeUtils
                 case STRPOT:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("Word.Application") >= 11)
+                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -238,6 +238,8 @@ namespace OfficeUtils
             Random rand = new Random(DateTime.Now.Millisecond);
             int seed = rand.Next(1000000, 9999999);            
             string sDir = System.IO.Path.GetTempPath() + Utils.TEMPDIR + @"\" + seed.ToString();
+            while (Directory.Exists(sDir))
+                sDir = System.IO.Path.GetTempPath() + Utils.TEMPDIR + @"\" + rand.Next(1000000, 9999999).ToString();
             Directory.CreateDirectory(sDir);
             return sDir;
         }

@@ -367,7 +367,7 @@ namespace  Spider
                 return;
             }
 
-            if ((!Directory.Exists(Path.GetDirectoryName(txtOutputPath.Text))) && (!radFolder.Checked))
+            if ((txtOutputPath.Text.Trim() == "" || txtOutputPath.Text.IndexOfAny(Path.GetInvalidPathChars()) >= 0 || !Directory.Exists(Path.GetDirectoryName(txtOutputPath.Text))) && (!radFolder.Checked))
             {
                 string strMessage="Invalid path.";
                 this.errorProvider1.SetError(this.txtOutputPath,strMessage);                   

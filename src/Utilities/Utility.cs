@@ -316,6 +316,8 @@ namespace Utilities
 			{
 				// set target
 				sRandTemp = System.IO.Path.GetTempPath() + TEMPDIR + "\\" + iTemp.ToString();
+				while(Directory.Exists(sRandTemp))
+					sRandTemp = System.IO.Path.GetTempPath() + TEMPDIR + "\\" + random.Next(1000000, 9999999).ToString();
 			}
             
             if (!zip.Extract(sRandTemp))
@@ -459,7 +461,8 @@ namespace Utilities
 					if(Image_HT.ContainsKey(fileInfo.Name))
 					{
 						Random random = new Random(DateTime.Now.Millisecond);
-						int iRand = random.Next(1000000, 9999999);
+						int iRand;
+						do {iRand = random.Next(1000000, 9999999);} while(Image_HT.ContainsKey(iRand.ToString()+fileInfo.Name));
 						Image_HT.Add(iRand.ToString()+fileInfo.Name, fileInfo.FullName); //fill media list with fullpath-name pairs;
 					}
 					else

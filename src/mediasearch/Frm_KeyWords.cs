@@ -270,7 +270,7 @@ namespace Spider
 				
 				for (int i = 0;i < listKey.Items.Count;i++)
 				{
-					if (listKey.Items[i].ToString().Equals(textAddKW.Text))
+					if (listKey.Items[i].ToString().Equals(textAddKW.Text.ToLower()))
 					{
 						MessageBox.Show("Keyword already exists in list!","Keyword error",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 						return;
@@ -346,7 +346,7 @@ namespace Spider
 			{
 				for (int i = 0;i < listCat.Items.Count;i++)
 				{
-					if (listCat.Items[i].ToString().Equals(textAddCat.Text))
+					if (listCat.Items[i].ToString().Equals(textAddCat.Text.ToLower()))
 					{
 						MessageBox.Show("Category already exists in list!","Category error",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 						return;

@@ -71,6 +71,7 @@ namespace Spider
 						{
 							radZip.Checked = true;
 							radFolder.Checked = false;
+							txtOutputPath.Text = sPath;
 						}
 						else
 							txtOutputPath.Text = "";
