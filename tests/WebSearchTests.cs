@@ -304,7 +304,7 @@ namespace MediaExtractor.Tests
 		}
 
 		[Fact]
-		public void AnAddressThatIsNoUrlEndsTheSearchOnceAndTheTreesMenuAsksForASelectedSite()
+		public void AnAddressThatIsNoUrlEndsTheSearchOnceAndTheTreesRemoveTakesTheSelectedSiteAlone()
 		{
 			InWebSearch(delegate(MainForm form, Site site, ArrayList messages) {
 				MenuItem mnuSearch = TestSupport.Get<MenuItem>(form, "mnu_Search");
@@ -321,20 +321,48 @@ namespace MediaExtractor.Tests
 					Assert.Empty(d.Messages);
 				}
 
-				// a database row sent to the tree ("<<"), then its menu with no site selected: Remove takes nothing
+				// database rows sent to the tree ("<<"), then its menu with no site selected: Remove takes nothing
 				URLDB db = TestSupport.Get<URLDB>(form, "m_URLDB");
-				UrlDataRow row = new UrlDataRow();
-				row.sURL = site.Url("127.0.0.1", "/page2.html");
-				row.sKW1 = row.sKW2 = row.sKW3 = "";
-				db.AddDB(row);
+				string[] asPaths = {"/solo1.html", "/solo2.html", "/solo3.html"};
+				string[] asUrls = new string[asPaths.Length];
+				for (int i = 0; i < asPaths.Length; i++)
+					site.Add(asPaths[i], "<html><body>solo</body></html>");
+				for (int i = 0; i < asPaths.Length; i++)
+					asUrls[i] = site.Url("127.0.0.1", asPaths[i]);
+				foreach (string sUrl in asUrls)
+				{
+					UrlDataRow row = new UrlDataRow();
+					row.sURL = sUrl;
+					row.sKW1 = row.sKW2 = row.sKW3 = "";
+					db.AddDB(row);
+				}
 				db.Refresh();
-				TestSupport.Get<DnDDataGrid>(form, "GridURL").Select(0);
+				DnDDataGrid grid = TestSupport.Get<DnDDataGrid>(form, "GridURL");
+				for (int i = 0; i < asUrls.Length; i++)
+					grid.Select(i);
 				TestSupport.Call(form, "AddToTree");
 				tree.SelectedNode = null;
 				TestSupport.Call(form, "TreeViewMenu_Popup", null, EventArgs.Empty);
 				TestSupport.Call(form, "mnuRemove_Click", null, EventArgs.Empty);
-				Assert.Equal(1, tree.Nodes.Count);
-				Assert.Equal(row.sURL, tree.Nodes[0].Text);
+				Assert.Equal(3, tree.Nodes.Count);
+
+				// the first queued removed: the search takes the other two, to the last
+				ArrayList aLeft = new ArrayList();
+				foreach (TreeNode tn in tree.Nodes)
+					if ((int)tn.Tag == 0)
+						tree.SelectedNode = tn;
+					else
+						aLeft.Add(new Uri(tn.Text).AbsolutePath);
+				TestSupport.Call(form, "TreeViewMenu_Popup", null, EventArgs.Empty);
+				TestSupport.Call(form, "mnuRemove_Click", null, EventArgs.Empty);
+				using (new Dialogs())
+				{
+					TestSupport.Call(form, "StopStart");
+					Assert.True(TestSupport.Pump(() => mnuSearch.Text == "&Start Search", 60000), "the search did not end");
+				}
+				Assert.Equal(2, aLeft.Count);
+				foreach (string sPath in asPaths)
+					Assert.Equal(aLeft.Contains(sPath), site.Asked.Contains(sPath));
 			});
 		}
 

@@ -14,6 +14,7 @@ namespace Spider
 		private bool m_bFirstPass;
 		private static HtmlParser m_xParse;
 		private bool m_bAdding;
+		private int m_iRemoved;//URLs removed from LocHT: its keys go that far beyond its count
 		private bool m_bStartedFromDB;
 		private SpiderHT m_SpiderHT;
 		public WebAutomator () {
@@ -112,13 +113,13 @@ namespace Spider
 				if(m_LocHT == null)
 					return;
 
-                while(m_LocHT.Count > m_iCount && m_iCount <= m_SpSettings.MaxNumUrltoProcess && !m_bClosing)
+                while(m_LocHT.Count + m_iRemoved > m_iCount && m_iCount <= m_SpSettings.MaxNumUrltoProcess && !m_bClosing)
                 {
 					m_objMainForm.ProgessFinish();
 					try
                     {
 						if(!m_bFirstPass) {
-							while(!m_LocHT.ContainsKey(m_iCount) && m_LocHT.Count >= m_iCount && (m_LocHT[m_iCount] == null || (string)m_LocHT[m_iCount] == "" || (StrUrl == (string)m_LocHT[m_iCount]) || StrUrl == ((string)m_LocHT[m_iCount]).Substring(0, StrUrl.Length - 1))) {
+							while(!m_LocHT.ContainsKey(m_iCount) && m_LocHT.Count + m_iRemoved >= m_iCount && (m_LocHT[m_iCount] == null || (string)m_LocHT[m_iCount] == "" || (StrUrl == (string)m_LocHT[m_iCount]) || StrUrl == ((string)m_LocHT[m_iCount]).Substring(0, StrUrl.Length - 1))) {
 								m_iCount++;
 							}
 							StrUrl = (string)m_LocHT[m_iCount];
@@ -254,6 +255,7 @@ namespace Spider
 					if (((string)mEnum.Value).Equals(strSelUrl) == true)
 					{
 						m_LocHT.Remove(mEnum.Key);
+						m_iRemoved++;
 						m_bAdding = false;
 						return true;					
 					}
