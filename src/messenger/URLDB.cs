@@ -803,12 +803,13 @@ namespace Spider
 					}
 			    }
                 // If not found Get the host name and compare with the current url's
+			    string sHost = new Uri(strURL).Host;
 			    foreach(DataRow dr in urlTable.Rows)
 			    {
 				    try
 				    {
 					    Uri uri = new Uri(dr["URL"].ToString());
-					    if(String.Compare(new Uri(strURL).Host, uri.Host, true) == 0)
+					    if(String.Compare(sHost, uri.Host, true) == 0)
 					    {
 						    if(!dr[STR_USRNAME].Equals("None")&& !dr[STR_USRNAME].ToString().Equals(""))
 							    str.sUsrName = dr[STR_USRNAME].ToString();
