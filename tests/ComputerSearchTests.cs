@@ -39,6 +39,23 @@ namespace MediaExtractor.Tests
 			return ht;
 		}
 
+		// the main window on a thread of its own, its media in a folder of its own
+		static void OnOwnThread(Action<MainForm> body)
+		{
+			TestSupport.OnOwnThread(delegate {
+				MainForm form = TestSupport.StartMainForm();
+				try
+				{
+					TestSupport.Get<SpiderSettings>(form, "m_SpSettings").TempOutputPath = TestSupport.NewFolder();
+					body(form);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
 		[Fact]
 		public void SearchOfAFolderListsEachFolderAndArchiveWithItsCountsAndEndsByItself()
 		{
@@ -59,46 +76,37 @@ namespace MediaExtractor.Tests
 			List<string> nodes = new List<string>();
 			string sWarning = null, sTotal = null, sConfigured = null;
 			bool bZipChosen = false;
-			TestSupport.OnOwnThread(delegate {
-				MainForm form = TestSupport.StartMainForm();
-				try
+			OnOwnThread(delegate(MainForm form) {
+				Button btnGo = TestSupport.Get<Button>(form, "btnGo");
+				using (Dialogs d = new Dialogs())
 				{
-					TestSupport.Get<SpiderSettings>(form, "m_SpSettings").TempOutputPath = TestSupport.NewFolder();
-					Button btnGo = TestSupport.Get<Button>(form, "btnGo");
-					using (Dialogs d = new Dialogs())
-					{
-						btnGo.PerformClick();
-						TestSupport.Pump(() => d.Messages.Count > 0, 5000);
-						sWarning = d.LastMessage;
-					}
-					// the search configuration ("...") takes an archive in the Address as the zip to search
-					using (new Dialogs(delegate(Form dlg) {
-						bZipChosen = TestSupport.Get<RadioButton>(dlg, "radZip").Checked;
-						TestSupport.Call(dlg, "btn_Cancel_Click", null, EventArgs.Empty);
-						return true;
-					}))
-					{
-						form.textUrl.Text = sZip;
-						TestSupport.Call(form, "btn_ImagePath_Click", null, EventArgs.Empty);
-						sConfigured = form.textUrl.Text;
-					}
-					using (new Dialogs())
-					{
-						form.textUrl.Text = sRoot;
-						btnGo.PerformClick();
-						Assert.Equal("&Stop", btnGo.Text);
-						// the search ends by itself, through StopStart and Frm_Finishing
-						Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
-					}
-					counts = ListedCounts(TestSupport.Get<ListView>(form, "listViewUrl"));
-					sTotal = TestSupport.Get<StatusBarPanel>(form, "pnlFound").Text;
-					foreach (TreeNode tn in TestSupport.Get<TreeView>(form, "treeView1").Nodes)
-						nodes.Add(tn.FullPath);
+					btnGo.PerformClick();
+					TestSupport.Pump(() => d.Messages.Count > 0, 5000);
+					sWarning = d.LastMessage;
 				}
-				finally
+				// the search configuration ("...") takes an archive in the Address as the zip to search
+				using (new Dialogs(delegate(Form dlg) {
+					bZipChosen = TestSupport.Get<RadioButton>(dlg, "radZip").Checked;
+					TestSupport.Call(dlg, "btn_Cancel_Click", null, EventArgs.Empty);
+					return true;
+				}))
 				{
-					form.Close();
+					form.textUrl.Text = sZip;
+					TestSupport.Call(form, "btn_ImagePath_Click", null, EventArgs.Empty);
+					sConfigured = form.textUrl.Text;
 				}
+				using (new Dialogs())
+				{
+					form.textUrl.Text = sRoot;
+					btnGo.PerformClick();
+					Assert.Equal("&Stop", btnGo.Text);
+					// the search ends by itself, through StopStart and Frm_Finishing
+					Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
+				}
+				counts = ListedCounts(TestSupport.Get<ListView>(form, "listViewUrl"));
+				sTotal = TestSupport.Get<StatusBarPanel>(form, "pnlFound").Text;
+				foreach (TreeNode tn in TestSupport.Get<TreeView>(form, "treeView1").Nodes)
+					nodes.Add(tn.FullPath);
 			});
 			Assert.Equal("Enter a File or Folder in the Address field!", sWarning);
 			Assert.True(bZipChosen);
@@ -119,31 +127,22 @@ namespace MediaExtractor.Tests
 		{
 			string sEntry = TestSupport.NewFolder();
 			ArrayList rows = new ArrayList();
-			TestSupport.OnOwnThread(delegate {
-				MainForm form = TestSupport.StartMainForm();
-				try
-				{
-					SpiderSettings settings = TestSupport.Get<SpiderSettings>(form, "m_SpSettings");
-					settings.TempOutputPath = TestSupport.NewFolder();
-					ImageManager im = TestSupport.Get<ImageManager>(form, "m_pImageManager");
-					ListView list = TestSupport.Get<ListView>(form, "listViewUrl");
-					// the row made as the entry came in, before its media (an archive's later folders, a page's files)
-					im.updateUrlStatus(sEntry);
-					im.UpdateStatusList(list);
-					rows.Add(ListedCounts(list)[sEntry]);
-					list.Items[0].Checked = true;
-					string sDir = settings.TempOutputPath + "/" + im.GetDirforUrl(sEntry);
-					TestSupport.WriteFile(sDir + "/a.jpg", BIG);
-					TestSupport.WriteFile(sDir + "/deep/b.wav", BIG);
-					using (Frm_Finishing finishing = new Frm_Finishing(im, list))
-						finishing.ShowDialog();
-					rows.Add(ListedCounts(list)[sEntry]);
-					rows.Add(list.Items[0].Checked);
-				}
-				finally
-				{
-					form.Close();
-				}
+			OnOwnThread(delegate(MainForm form) {
+				SpiderSettings settings = TestSupport.Get<SpiderSettings>(form, "m_SpSettings");
+				ImageManager im = TestSupport.Get<ImageManager>(form, "m_pImageManager");
+				ListView list = TestSupport.Get<ListView>(form, "listViewUrl");
+				// the row made as the entry came in, before its media (an archive's later folders, a page's files)
+				im.updateUrlStatus(sEntry);
+				im.UpdateStatusList(list);
+				rows.Add(ListedCounts(list)[sEntry]);
+				list.Items[0].Checked = true;
+				string sDir = settings.TempOutputPath + "/" + im.GetDirforUrl(sEntry);
+				TestSupport.WriteFile(sDir + "/a.jpg", BIG);
+				TestSupport.WriteFile(sDir + "/deep/b.wav", BIG);
+				using (Frm_Finishing finishing = new Frm_Finishing(im, list))
+					finishing.ShowDialog();
+				rows.Add(ListedCounts(list)[sEntry]);
+				rows.Add(list.Items[0].Checked);
 			});
 			// and the row checked meanwhile is still checked
 			Assert.Equal(new object[] {"0/0/0", "1/0/1", true}, rows.ToArray());
@@ -275,24 +274,15 @@ namespace MediaExtractor.Tests
 			// a folder's name holding a backslash: MONO_IOMAP reads it as a path to a folder that is not there
 			System.Diagnostics.Process.Start("mkdir", "\"" + sRoot + "/x\\y\"").WaitForExit();
 			string sOutput = null;
-			TestSupport.OnOwnThread(delegate {
-				MainForm form = TestSupport.StartMainForm();
-				try
+			OnOwnThread(delegate(MainForm form) {
+				Button btnGo = TestSupport.Get<Button>(form, "btnGo");
+				form.textUrl.Text = sRoot;
+				using (new Dialogs())
 				{
-					TestSupport.Get<SpiderSettings>(form, "m_SpSettings").TempOutputPath = TestSupport.NewFolder();
-					Button btnGo = TestSupport.Get<Button>(form, "btnGo");
-					form.textUrl.Text = sRoot;
-					using (new Dialogs())
-					{
-						btnGo.PerformClick();
-						Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
-					}
-					sOutput = TestSupport.Get<TextBox>(form, "textOutput").Text;
+					btnGo.PerformClick();
+					Assert.True(TestSupport.Pump(() => btnGo.Text == "&Start", 60000));
 				}
-				finally
-				{
-					form.Close();
-				}
+				sOutput = TestSupport.Get<TextBox>(form, "textOutput").Text;
 			});
 			Assert.StartsWith("Error: Could not find a part of the path", sOutput);
 		}
