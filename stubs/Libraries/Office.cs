@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 	}
 }
 
-// named by the usings of Utilities/Office.cs and Utility.cs: a namespace is there only with a type in it
+// named by the usings of OfficeUtils/Word.cs and Utility.cs: a namespace is there only with a type in it
 namespace Microsoft.Office.Interop.Word
 {
 	public enum WdSaveFormat
