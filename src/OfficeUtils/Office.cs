@@ -435,7 +435,7 @@ namespace OfficeUtils
             {
                 PPTPresentations = m_Instance.GetType().InvokeMember("Presentations",BindingFlags.GetProperty, null, m_Instance, null);
                 m_OfficeType.InvokeMember("Visible", BindingFlags.SetProperty, null, m_Instance, MsoTrue);
-                Object [] objOpenArgs = { DocPath, 0, 0, -1};
+                Object [] objOpenArgs = { DocPath, (int) Microsoft.Office.Core.MsoTriState.msoFalse, (int) Microsoft.Office.Core.MsoTriState.msoFalse, (int) Microsoft.Office.Core.MsoTriState.msoTrue};
                 PPTPres = PPTPresentations.GetType().InvokeMember("Open", BindingFlags.InvokeMethod, null, PPTPresentations, objOpenArgs);
 
                 object [] SaveAsArgs = new object[3];
@@ -447,7 +447,7 @@ namespace OfficeUtils
 
                 SaveAsArgs[0] = m_DocumentReturnPath + @"\temp.htm";				
                 SaveAsArgs[1] = (int) Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML;
-                SaveAsArgs[2] = 0;
+                SaveAsArgs[2] = (int) Microsoft.Office.Core.MsoTriState.msoFalse;
 
                 m_OfficeType.InvokeMember("SaveAs", BindingFlags.InvokeMethod, null, PPTPres, SaveAsArgs);
             }

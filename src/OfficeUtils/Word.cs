@@ -59,8 +59,8 @@ namespace OfficeUtils
 			m_DocumentReturnPath = "";
 			try
 			{
-				WordDoc = (object)m_Instance.GetType().InvokeMember("Documents", BindingFlags.GetProperty, null, m_Instance, null);
-				WordDoc = (object)WordDoc.GetType().InvokeMember("Open", BindingFlags.InvokeMethod, null, WordDoc, new Object[1]{DocPath});
+				WordDoc = m_Instance.GetType().InvokeMember("Documents", BindingFlags.GetProperty, null, m_Instance, null);
+				WordDoc = WordDoc.GetType().InvokeMember("Open", BindingFlags.InvokeMethod, null, WordDoc, new Object[1]{DocPath});
 				object missing = System.Reflection.Missing.Value;
 				object[] oSaveArgs = new object[11];
 				if(bCurrentDir)
@@ -70,7 +70,7 @@ namespace OfficeUtils
 				else
 					m_DocumentReturnPath = CreateTargetDirectory();
 				oSaveArgs[0] = m_DocumentReturnPath + "\\temp.htm"; //fullpath and filename
-				oSaveArgs[1] = 8; // wdFormatHTML
+				oSaveArgs[1] = (int)WdSaveFormat.wdFormatHTML;
 				oSaveArgs[2] = missing;
 				oSaveArgs[3] = missing;
 				oSaveArgs[4] = missing;
