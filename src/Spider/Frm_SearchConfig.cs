@@ -89,21 +89,21 @@ namespace Spider
 
 			m_sFileFilter = "Zip Files|*.zip";
 
-			if (Utils.GetVersionFromReg ("PowerPoint.Application") > 8)
+			if (Utils.GetVersionFromReg (Utils.PPTAPP) > 8)
 			{
 				chkPPT.Visible = true;
 				chkPPT.Checked = Utils.m_bPpt;
 				m_sFileFilter +="|PowerPoint Pesentations|*.ppt;*.pot";
 			}
 
-			if (Utils.GetVersionFromReg ("Excel.Application") > 8)
+			if (Utils.GetVersionFromReg (Utils.XLAPP) > 8)
 			{
 				chkXL.Visible = true;
 				chkXL.Checked = Utils.m_bXL;
 				m_sFileFilter +="|Excel WorkBooks|*.xls;*.xlt";
 			}
 
-			if (Utils.GetVersionFromReg ("Word.Application") > 7)
+			if (Utils.GetVersionFromReg (Utils.WRDAPP) > 7)
 			{
 				chkWrd.Visible = true;
 				chkWrd.Checked = Utils.m_bWrd;
@@ -598,7 +598,6 @@ namespace Spider
 				return;
 			}
 			// Open Using Web Browser
-			System.Diagnostics.Process proc=new Process();
 			System.Diagnostics.Process.Start("IExplore.exe",txtUrl.Text);
 		}
 

@@ -68,7 +68,7 @@ namespace Spider
 		{
 			Process(URL);
 			WaitDone();
-			m_pImageManager.SetUrlStatusFinished(m_uri.AbsoluteUri.ToString());
+			m_pImageManager.SetUrlStatusFinished(m_uri.AbsoluteUri);
 		}
 
 		public static bool Quit 
@@ -274,10 +274,10 @@ namespace Spider
 				switch (iTypeOfLink)
 				{
 					case 0:
-						if ((sNewURL.IndexOf(m_uri.Host.ToString()) >= 0) && checkFormat(sNewURL) && !aMatch.Contains(sNewURL))
+						if ((sNewURL.IndexOf(m_uri.Host) >= 0) && checkFormat(sNewURL) && !aMatch.Contains(sNewURL))
 						{
 							aMatch.Add(sNewURL);
-							m_SpiForm.SetLastURL("Found: " + sNewURL.ToString());
+							m_SpiForm.SetLastURL("Found: " + sNewURL);
 						}
 						break;
 
@@ -307,11 +307,11 @@ namespace Spider
 					Console.WriteLine("Http :"  +str_uri.Substring(index,str_uri.Length-index));
 					try
 					{
-						int okIndex=sStrToBeChecked.LastIndexOf(m_uri.Host.ToString());
+						int okIndex=sStrToBeChecked.LastIndexOf(m_uri.Host);
 						if (okIndex<0)
 						{
 							m_SpiderHT.AddUrl(sStrToBeChecked, false);
-							m_SpiForm.SetLastURL("Found: " + sStrToBeChecked.ToString());
+							m_SpiForm.SetLastURL("Found: " + sStrToBeChecked);
 						}
 					}
 					catch{}
@@ -384,7 +384,7 @@ namespace Spider
 				int pos = queryString.LastIndexOf('/'); 
 				int posdot = queryString.LastIndexOf('.'); 
 				if (queryString[queryString.Length - 1] != '/' && pos > posdot) 
-					queryString += "/index.html"; 
+					queryString += "/" + IndexFile; 
 				pos = queryString.LastIndexOf('/'); 
 				string afterLastDir = ""; 
 				if (pos != -1) 
@@ -469,14 +469,14 @@ namespace Spider
 				{
 					byte[] cbuffer=new byte[1024];
 					int read;
-					int locol = 0;
+					int iBuffersRead = 0;
 					while ( ( read = streamImage.Read(cbuffer,0,cbuffer.Length) ) != 0)
 					{
 						fsi.Write(cbuffer,0,read);
 						
-						if (m_ProgStepDown != null && locol > 20)
+						if (m_ProgStepDown != null && iBuffersRead > 20)
 						{
-							locol = 0;
+							iBuffersRead = 0;
 							// update the progress bar
 							if (m_ProgStep != null)
 								m_ProgStep();
@@ -494,7 +494,7 @@ namespace Spider
 								return;
 							}
 						}
-						locol++;
+						iBuffersRead++;
 					}
 				}
 			}
@@ -526,14 +526,14 @@ namespace Spider
 				{
 					byte[] cbuffer=new byte[1024];
 					int read;
-					int locol = 0;
+					int iBuffersRead = 0;
 					while ( ( read = streamImage.Read(cbuffer,0,cbuffer.Length) ) != 0)
 					{
 						fsi.Write(cbuffer,0,read);
 						
-						if (m_ProgStepDown != null && locol > 20)
+						if (m_ProgStepDown != null && iBuffersRead > 20)
 						{
-							locol = 0;
+							iBuffersRead = 0;
 							// update the progress bar
 							if (m_ProgStep != null)
 								m_ProgStep();
@@ -550,7 +550,7 @@ namespace Spider
 								return;
 							}
 						}
-						locol++;
+						iBuffersRead++;
 					}
 				}
 			}
