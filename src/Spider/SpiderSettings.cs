@@ -182,13 +182,13 @@ namespace Spider
 				SaveGetSettings(false);
 			}
 
-			MediaData defaultLoad=new MediaData();
+			MediaData mpg=new MediaData();
 
-			defaultLoad.MType=MediaType.Video;
-			defaultLoad.MStatus=MediaStatus.Active;
-			defaultLoad.MediaDesc=STR_EXTMPGDESC;
-			defaultLoad.MediaExt=STR_EXTMPG;
-			m_FotmatHT.Add(STR_EXTMPG,defaultLoad);
+			mpg.MType=MediaType.Video;
+			mpg.MStatus=MediaStatus.Active;
+			mpg.MediaDesc=STR_EXTMPGDESC;
+			mpg.MediaExt=STR_EXTMPG;
+			m_FotmatHT.Add(STR_EXTMPG,mpg);
 
 			MediaData avi=new MediaData();
 			avi.MType=MediaType.Video;
@@ -260,12 +260,12 @@ namespace Spider
 			wma.MediaExt=STR_EXTWMA;
 			m_FotmatHT.Add(STR_EXTWMA,wma);
 
-			MediaData wmvMedia=new MediaData();
-			wmvMedia.MType=MediaType.Video;
-			wmvMedia.MStatus=MediaStatus.Active;
-			wmvMedia.MediaDesc=STR_EXTWMVDESC;
-			wmvMedia.MediaExt=STR_EXTWMV;
-			m_FotmatHT.Add(STR_EXTWMV,wmvMedia);
+			MediaData wmv=new MediaData();
+			wmv.MType=MediaType.Video;
+			wmv.MStatus=MediaStatus.Active;
+			wmv.MediaDesc=STR_EXTWMVDESC;
+			wmv.MediaExt=STR_EXTWMV;
+			m_FotmatHT.Add(STR_EXTWMV,wmv);
 
 			
 
@@ -759,7 +759,6 @@ namespace Spider
 		{
 			int iIndex;
 			Hashtable formatTable=GetFomat();
-			int Counter=formatTable.Count;
 
 			checkedListBox1.Items.Clear();
 
@@ -826,12 +825,11 @@ namespace Spider
 		public static void SetIERegCommand(string sCurPath)
 		{
 			//"Software\Microsoft\Internet Explorer\Extensions\{262A4540-A02E-48dc-BA9B-3BDD76A90219}"
-			string STR_ONE="Microsoft";
-			string STR_TWO="Internet Explorer";
-			string STR_THREE="{262A4540-A02E-48dc-BA9B-3BDD76A90219}";
-			string STR_FOUR="Extensions";
+			string STR_MICROSOFT="Microsoft";
+			string STR_IEXPLORER="Internet Explorer";
+			string STR_IEBUTTON="{262A4540-A02E-48dc-BA9B-3BDD76A90219}";
+			string STR_EXTENSIONS="Extensions";
 
-			RegistryKey rkey1;
 			RegistryKey rkey2;
 			RegistryKey rkey3;
 			RegistryKey rkey4;
@@ -842,53 +840,53 @@ namespace Spider
 			sKeys=rkey4.GetSubKeyNames();
 
 			int i=0;
-			while(i<(sKeys.Length-1) && sKeys[i]!=STR_ONE)
+			while(i<(sKeys.Length-1) && sKeys[i]!=STR_MICROSOFT)
 				i++;
 
-			if(sKeys[i]!=STR_ONE)
-				rkey3=rkey4.CreateSubKey(STR_ONE);
+			if(sKeys[i]!=STR_MICROSOFT)
+				rkey3=rkey4.CreateSubKey(STR_MICROSOFT);
 			else
-				rkey3=rkey4.OpenSubKey(STR_ONE,true);
+				rkey3=rkey4.OpenSubKey(STR_MICROSOFT,true);
 
  			sKeys=rkey3.GetSubKeyNames();
 			
 			if(sKeys.Length!=0)
 			{
 				i=0;
-				while(i<(sKeys.Length-1) && sKeys[i]!=STR_TWO)i++;
-				if(sKeys[i]!=STR_TWO)
-					rkey2=rkey3.CreateSubKey(STR_TWO);
+				while(i<(sKeys.Length-1) && sKeys[i]!=STR_IEXPLORER)i++;
+				if(sKeys[i]!=STR_IEXPLORER)
+					rkey2=rkey3.CreateSubKey(STR_IEXPLORER);
 				else
-					rkey2=rkey3.OpenSubKey(STR_TWO,true);
+					rkey2=rkey3.OpenSubKey(STR_IEXPLORER,true);
 			}
 			else
-				rkey2=rkey3.CreateSubKey(STR_TWO);
+				rkey2=rkey3.CreateSubKey(STR_IEXPLORER);
 
 			sKeys=rkey2.GetSubKeyNames();
 			if(sKeys.Length!=0)
 			{
 				i=0;
-				while(i<(sKeys.Length-1) && sKeys[i]!=STR_FOUR) i++;
-				if(sKeys[i]!=STR_FOUR)
-					rkey3=rkey2.CreateSubKey(STR_FOUR);
+				while(i<(sKeys.Length-1) && sKeys[i]!=STR_EXTENSIONS) i++;
+				if(sKeys[i]!=STR_EXTENSIONS)
+					rkey3=rkey2.CreateSubKey(STR_EXTENSIONS);
 				else
-					rkey3=rkey2.OpenSubKey(STR_FOUR,true);
+					rkey3=rkey2.OpenSubKey(STR_EXTENSIONS,true);
 			}
 			else
-				rkey3=rkey2.CreateSubKey(STR_FOUR);
+				rkey3=rkey2.CreateSubKey(STR_EXTENSIONS);
 
 			sKeys=rkey3.GetSubKeyNames();
 			if(sKeys.Length!=0)
 			{
 				i=0;
-				while(i<(sKeys.Length-1) && sKeys[i]!=STR_THREE) i++;
-				if(sKeys[i]!=STR_THREE)
-					rkey3=rkey3.CreateSubKey(STR_THREE);
+				while(i<(sKeys.Length-1) && sKeys[i]!=STR_IEBUTTON) i++;
+				if(sKeys[i]!=STR_IEBUTTON)
+					rkey3=rkey3.CreateSubKey(STR_IEBUTTON);
 				else
-					rkey3=rkey3.OpenSubKey(STR_THREE,true);
+					rkey3=rkey3.OpenSubKey(STR_IEBUTTON,true);
 			}
 			else
-				rkey3=rkey3.CreateSubKey(STR_THREE);
+				rkey3=rkey3.CreateSubKey(STR_IEBUTTON);
 
 			//add keyvalues
 			rkey3.SetValue("ButtonText","All Media Extractor");
