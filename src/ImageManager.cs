@@ -42,9 +42,9 @@ namespace Spider
 					while (myEnumerator.MoveNext())
 						if (((string)myEnumerator.Key).Equals(strUrl))
 							break;
-					UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-					keyandbHasToQuit.bHasToQuit = true;
-					m_UrlStatusHT[strUrl] = keyandbHasToQuit;
+					UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+					statusItem.bHasToQuit = true;
+					m_UrlStatusHT[strUrl] = statusItem;
 					return true;
 				}
 				return false;
@@ -68,9 +68,9 @@ namespace Spider
 					while (myEnumerator.MoveNext())
 						if (((string)myEnumerator.Key).Equals(strUrl))
 							break;
-					UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-					keyandbHasToQuit.bHasFinished = true;
-					m_UrlStatusHT[strUrl] = keyandbHasToQuit;
+					UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+					statusItem.bHasFinished = true;
+					m_UrlStatusHT[strUrl] = statusItem;
 					return true;
 				}
 				return false;
@@ -91,8 +91,8 @@ namespace Spider
 					while (myEnumerator.MoveNext())
 						if (((string)myEnumerator.Key).Equals(strUrl))
 							break;
-					UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-					return keyandbHasToQuit.bHasFinished;
+					UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+					return statusItem.bHasFinished;
 				}
 				return false;
 			}
@@ -113,9 +113,9 @@ namespace Spider
 					while (myEnumerator.MoveNext())
 						if (((string)myEnumerator.Key).Equals(strUrl))
 							break;
-					UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-					keyandbHasToQuit.bIsClosed = true;
-					m_UrlStatusHT[strUrl] = keyandbHasToQuit;
+					UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+					statusItem.bIsClosed = true;
+					m_UrlStatusHT[strUrl] = statusItem;
 					return true;
 				}
 				return false;
@@ -136,8 +136,8 @@ namespace Spider
 					while (myEnumerator.MoveNext())
 						if (((string)myEnumerator.Key).Equals(strUrl))
 							break;
-					UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-					return keyandbHasToQuit.bIsClosed;
+					UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+					return statusItem.bIsClosed;
 				}
 				return false;
 			}
@@ -154,9 +154,9 @@ namespace Spider
 		    IDictionaryEnumerator myEnumerator = m_UrlStatusHT.GetEnumerator();
 			while (myEnumerator.MoveNext())
 			{
-				UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-				if (!keyandbHasToQuit.bIsClosed && keyandbHasToQuit.bHasFinished )
-					strURL = keyandbHasToQuit.strUrl;			
+				UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+				if (!statusItem.bIsClosed && statusItem.bHasFinished )
+					strURL = statusItem.strUrl;			
 			}
 			return strURL;
 
@@ -168,9 +168,9 @@ namespace Spider
 		    IDictionaryEnumerator myEnumerator = m_UrlStatusHT.GetEnumerator();
 			while (myEnumerator.MoveNext())
 			{
-				UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-				if (!keyandbHasToQuit.bIsClosed && !keyandbHasToQuit.bHasFinished )
-					strURL = keyandbHasToQuit.strUrl;			
+				UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+				if (!statusItem.bIsClosed && !statusItem.bHasFinished )
+					strURL = statusItem.strUrl;			
 			}
 			return strURL;
 
@@ -179,27 +179,27 @@ namespace Spider
 		public bool updateUrlStatus(String strUrl)
 		{
 			strUrl = strUrl.TrimEnd(" ".ToCharArray());
-			UrlStatusListItem keyandbHasToQuit = new UrlStatusListItem();
+			UrlStatusListItem statusItem = new UrlStatusListItem();
 			try
 			{
 				if (m_UrlStatusHT.ContainsKey(strUrl))
 				{
 					
-					 keyandbHasToQuit = (UrlStatusListItem)m_UrlStatusHT[strUrl];
-					if (!keyandbHasToQuit.bHasToQuit)
+					 statusItem = (UrlStatusListItem)m_UrlStatusHT[strUrl];
+					if (!statusItem.bHasToQuit)
 					{
-						keyandbHasToQuit.lTimeSinceLastWork = DateTime.Now.Ticks /10000000;
-						m_UrlStatusHT[strUrl] = keyandbHasToQuit;
+						statusItem.lTimeSinceLastWork = DateTime.Now.Ticks /TimeSpan.TicksPerSecond;
+						m_UrlStatusHT[strUrl] = statusItem;
 						return false;
 					}
 					return true;
 				}
 				else
 				{	
-					keyandbHasToQuit.lTimeSinceLastWork = DateTime.Now.Ticks/ 10000000;
-					keyandbHasToQuit.bHasToQuit = false;
-					keyandbHasToQuit.strUrl = strUrl;
-					m_UrlStatusHT.Add(strUrl, keyandbHasToQuit);
+					statusItem.lTimeSinceLastWork = DateTime.Now.Ticks/ TimeSpan.TicksPerSecond;
+					statusItem.bHasToQuit = false;
+					statusItem.strUrl = strUrl;
+					m_UrlStatusHT.Add(strUrl, statusItem);
 					return false;
 				}
 			}
@@ -233,8 +233,8 @@ namespace Spider
 				while (myEnumerator.MoveNext())
 					if (((string)myEnumerator.Key).Equals(strUrl))
 						break;
-				UrlStatusListItem keyandbHasToQuit = (UrlStatusListItem)myEnumerator.Value;
-				long lTimeSinceLastWork =  DateTime.Now.Ticks/10000000 - keyandbHasToQuit.lTimeSinceLastWork;
+				UrlStatusListItem statusItem = (UrlStatusListItem)myEnumerator.Value;
+				long lTimeSinceLastWork =  DateTime.Now.Ticks/TimeSpan.TicksPerSecond - statusItem.lTimeSinceLastWork;
 				if (lTimeSinceLastWork >= LNG_DELAYAFTERPROCESSING)
 					return true;
 				else
@@ -295,13 +295,12 @@ namespace Spider
 		}
 		private void CreateDir(String strDir, bool bDelete)
 		{
-			DirectoryInfo diResult;
 		    try
 			{
 				if (Directory.Exists(strDir) && bDelete!=false)
 					Directory.Delete(strDir, true);
 				else
-					diResult = Directory.CreateDirectory(strDir);
+					Directory.CreateDirectory(strDir);
 				
 			}
 			catch (Exception e)
@@ -614,7 +613,7 @@ namespace Spider
 		public void DisplayImages(String[] strlistUrl, ImagePanel imgpanel)
 		{
 			Hashtable Image_HT = new Hashtable();
-			ArrayList Image = new ArrayList();
+			ArrayList aFileNames = new ArrayList();
 			int i = 0;
 
 			foreach (String strQuery in strlistUrl)
@@ -624,10 +623,10 @@ namespace Spider
 			}
 			m_CurrentKeys = new String[Image_HT.Count];
 			foreach (DictionaryEntry de in Image_HT)
-				Image.Add(de.Value.ToString());
-			Image.Sort(0, Image.Count, null);
-			foreach (String sFilename in Image)
-				if (i < Image.Count)
+				aFileNames.Add(de.Value.ToString());
+			aFileNames.Sort(0, aFileNames.Count, null);
+			foreach (String sFilename in aFileNames)
+				if (i < aFileNames.Count)
 					m_CurrentKeys[i++] = sFilename;
 
 			imgpanel.ShowImages(m_CurrentKeys);
@@ -754,12 +753,12 @@ namespace Spider
 		}
 		public bool ExistInMediaFileList(Uri uri)
 		{
-			if (SpiderSettings.ExtensionExist(SpiderSettings.GetExtension(uri.AbsoluteUri.ToString())))
+			if (SpiderSettings.ExtensionExist(SpiderSettings.GetExtension(uri.AbsoluteUri)))
 			{
-				if (!m_MediaFileListHT.Contains(uri.AbsoluteUri.ToString()))
+				if (!m_MediaFileListHT.Contains(uri.AbsoluteUri))
 				{
 					if (m_MediaFileListHT.Count < 10000)
-						m_MediaFileListHT.Add(uri.AbsoluteUri.ToString(),null);
+						m_MediaFileListHT.Add(uri.AbsoluteUri,null);
 					return false;
 				}
 				return true;

@@ -111,9 +111,9 @@ namespace Utilities
 				
 			// build final list
 			string[] sList = new string[htSorter.Count];
-			IDictionaryEnumerator durationTable = htSorter.GetEnumerator();
-			while(durationTable.MoveNext())
-				VideoPics.Add(durationTable.Value.ToString());
+			IDictionaryEnumerator sorterEnumerator = htSorter.GetEnumerator();
+			while(sorterEnumerator.MoveNext())
+				VideoPics.Add(sorterEnumerator.Value.ToString());
 
 			// sort array list
 			VideoPics.Sort();
