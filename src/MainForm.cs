@@ -6,7 +6,6 @@ namespace Spider {
 	using System.Threading ;
 	using System.Collections ;
 	using System.Windows.Forms ;
-	using System.ComponentModel ;
 	using System.IO ;
 	using System.Reflection ;
 
@@ -251,7 +250,7 @@ namespace Spider {
 				else {
 					if( args[0] == "Web" && args.Length > 1) {
 						try {						
-							System.Uri u = new System.Uri(Utilities.Utils.FixUrl(args[1]));
+							new System.Uri(Utilities.Utils.FixUrl(args[1]));
 							
 							textUrl.Text = args[1];
 							Web_Search();
@@ -1578,8 +1577,8 @@ namespace Spider {
 						m_pImageManager.SetUrlStatusFinished(m_Auto.StrUrl);
 						ProgessFinish();
 					}
-					long Ticks = (DateTime.Now.Ticks - m_lLastUrlTicks) / 10000000;
-					if (Ticks > (m_SpSettings.MaxUrlTime / 1000)) {
+					long lSeconds = (DateTime.Now.Ticks - m_lLastUrlTicks) / TimeSpan.TicksPerSecond;
+					if (lSeconds > (m_SpSettings.MaxUrlTime / 1000)) {
 						TimeOutTicks.Text = Convert.ToString(Convert.ToInt16(TimeOutTicks.Text, 10) + 1, 10);
 						if (treeView1.SelectedNode.Text.Equals(m_Auto.StrUrl)) {
 							m_pImageManager.setUrlStatus(m_Auto.StrUrl);
@@ -1932,15 +1931,15 @@ namespace Spider {
 				TreeNode tn = treeView1.SelectedNode;
 				string str = tn.Text;
 				if (str.Equals(m_Auto.StrUrl) || (m_pImageManager.IsInStatusList(str) && !m_pImageManager.HasBeenProcessed(str))) {
-					TreeViewMenu.MenuItems[0].Enabled = false; //Remove item
-					TreeViewMenu.MenuItems[1].Enabled = true; //Stop item
+					mnuRemove.Enabled = false;
+					mnuStop.Enabled = true;
 				}
 				else {
-					TreeViewMenu.MenuItems[1].Enabled = false; //Stop item
+					mnuStop.Enabled = false;
 					if (this.NodeDepth(str) < 1)
-						TreeViewMenu.MenuItems[0].Enabled = true;
+						mnuRemove.Enabled = true;
 					else
-						TreeViewMenu.MenuItems[0].Enabled = true;
+						mnuRemove.Enabled = true;
 				}
 			}
 		}
@@ -1979,7 +1978,6 @@ namespace Spider {
 			if (tn == null)
 				return;
 			string strUrl = tn.Text;
-			System.Diagnostics.Process process = new System.Diagnostics.Process();
 			System.Diagnostics.Process.Start("IExplore.exe", strUrl);
 		}
 
@@ -2011,7 +2009,7 @@ namespace Spider {
 		}
 		private void panel1Size() {			
 			this.panel1.Left = this.splitter4.Left + this.splitter4.Width;
-			this.panel1.Width = base.Width - (this.splitter4.Left + this.splitter4.Width) - 6;
+			this.panel1.Width = this.Width - (this.splitter4.Left + this.splitter4.Width) - 6;
 			
 			this.pnlImageContainer.Height = (this.panel1.Height - (this.lblImagePanel.Top + this.lblImagePanel.Height)) - this.pnlImageButtons.Height;
 			this.pnlImageContainer.Top = this.lblImagePanel.Top + this.lblImagePanel.Height;
@@ -2057,9 +2055,9 @@ namespace Spider {
 						i++;
 					}
 					Console.WriteLine(types[i].FullName);
-                    System.Reflection.ConstructorInfo exemptConstructor = types[i].GetConstructor(argsTypes);
+                    System.Reflection.ConstructorInfo settingsConstructor = types[i].GetConstructor(argsTypes);
 					string [] paths = m_pImageManager.GetViewedFolder();
-					exemptConstructor.Invoke(new object [1] {paths});
+					settingsConstructor.Invoke(new object [1] {paths});
 					break;
 				case 1:
 					//this is the case for "previous" button
@@ -2849,7 +2847,6 @@ namespace Spider {
 
 			try {
 				foreach (Object o in m_URLDB.GetSelectedURL(GridURL)) {
-					System.Diagnostics.Process process = new System.Diagnostics.Process();
 					System.Diagnostics.Process.Start("IExplore.exe", GridURL[(int) o, 0].ToString());
 				}
 			}
@@ -2874,8 +2871,7 @@ namespace Spider {
 			ToogleDBMenu(false);
 			splitter2.Enabled = false;
 			panelDB.Height = this.lbURLDB.Height;
-			char c = '▲';
-			btn_AddToTree.Text = c.ToString();
+			btn_AddToTree.Text = "▲";
 			btn_AddToTree.Enabled = false;
 			btn_AddToTree.BackColor = lbURLDB.BackColor;
 			lbURLDB.Text = "1. Type or select Path using the '...' button";
