@@ -779,12 +779,12 @@ namespace Spider
         /// <returns></returns>
         public SiteCredentencial GetCredentials(string strURL)
         {
-            SiteCredentencial str = new SiteCredentencial();
+            SiteCredentencial siteCred = new SiteCredentencial();
            
             try
             {
-                str.sPWD = "";
-			    str.sUsrName = "";
+                siteCred.sPWD = "";
+			    siteCred.sUsrName = "";
 			    
 
 			    strURL = strURL.TrimEnd(" ".ToCharArray());
@@ -795,11 +795,11 @@ namespace Spider
 					if(dr["URL"].Equals(strURL)) 
 					{
 						if(!dr[STR_USRNAME].Equals("None")&& !dr[STR_USRNAME].ToString().Equals(""))
-							str.sUsrName = dr[STR_USRNAME].ToString();
+							siteCred.sUsrName = dr[STR_USRNAME].ToString();
 						if(!dr[STR_PWD].Equals("None")&& !dr[STR_PWD].ToString().Equals(""))
-							str.sPWD = dr[STR_PWD].ToString();
+							siteCred.sPWD = dr[STR_PWD].ToString();
 
-                        return str;
+                        return siteCred;
 					}
 			    }
                 // If not found Get the host name and compare with the current url's
@@ -812,18 +812,18 @@ namespace Spider
 					    if(String.Compare(sHost, uri.Host, true) == 0)
 					    {
 						    if(!dr[STR_USRNAME].Equals("None")&& !dr[STR_USRNAME].ToString().Equals(""))
-							    str.sUsrName = dr[STR_USRNAME].ToString();
+							    siteCred.sUsrName = dr[STR_USRNAME].ToString();
 						    if(!dr[STR_PWD].Equals("None")&& !dr[STR_PWD].ToString().Equals(""))
-							    str.sPWD = dr[STR_PWD].ToString();
+							    siteCred.sPWD = dr[STR_PWD].ToString();
 
-                            return str;
+                            return siteCred;
 					    }
 				    }
 				    catch {}
 			    }
             }
             catch{}
-			return str;
+			return siteCred;
 		}
 	
 	}
