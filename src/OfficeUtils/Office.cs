@@ -68,7 +68,7 @@ namespace OfficeUtils
                 case STRXLS:
                     if (!Utils.m_bXL)
                         break;
-                    if (Utils.GetVersionFromReg("Excel.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.XLAPP) >= 11)
                     {
                         o = Excel2003.GetExcel();
                         b_XL2003 = true;
@@ -80,7 +80,7 @@ namespace OfficeUtils
                 case STRXLT:
                     if (!Utils.m_bXL)
                         break;
-                    if (Utils.GetVersionFromReg("Excel.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.XLAPP) >= 11)
                     {
                         o = Excel2003.GetExcel();
                         b_XL2003 = true;
@@ -92,7 +92,7 @@ namespace OfficeUtils
                 case STRDOC:
                     if (!Utils.m_bWrd)
                         break;
-                    if (Utils.GetVersionFromReg("Word.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.WRDAPP) >= 11)
                     {
                         o = Word2003.GetWord();
                         b_WRD2003 = true;
@@ -104,7 +104,7 @@ namespace OfficeUtils
                 case STRDOT:
                     if (!Utils.m_bWrd)
                         break;
-                    if (Utils.GetVersionFromReg("Word.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.WRDAPP) >= 11)
                     {
                         o = Word2003.GetWord();
                         b_WRD2003 = true;
@@ -116,7 +116,7 @@ namespace OfficeUtils
                 case STRPPT:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.PPTAPP) >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -128,7 +128,7 @@ namespace OfficeUtils
                 case STRPPS:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.PPTAPP) >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -140,7 +140,7 @@ namespace OfficeUtils
                 case STRPOT:
                     if (!Utils.m_bPpt)
                         break;
-                    if (Utils.GetVersionFromReg("PowerPoint.Application") >= 11)
+                    if (Utils.GetVersionFromReg(Utils.PPTAPP) >= 11)
                     {
                         o = PowerPoint2003.GetPPT();
                         b_PPT2003 = true;
@@ -263,7 +263,7 @@ namespace OfficeUtils
         {
             if (m_Office == null)
             {
-                m_InstanceName = "Excel.Application";
+                m_InstanceName = Utils.XLAPP;
                 Construct();
             }
         }
@@ -399,7 +399,7 @@ namespace OfficeUtils
         {
             if (m_Office == null)
             {
-                m_InstanceName = "PowerPoint.Application";
+                m_InstanceName = Utils.PPTAPP;
                 Construct();
             }
         }

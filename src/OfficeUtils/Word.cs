@@ -20,7 +20,7 @@ namespace OfficeUtils
 		{
 			if(m_Office == null)
 			{
-				m_InstanceName = "Word.Application";
+				m_InstanceName = Utilities.Utils.WRDAPP;
 				Construct();
 			}
 		}
